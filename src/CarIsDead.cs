@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler for ICar.onCarIsDead, raised through TriggerCarIsDeadEvent with no arguments.
+/// </summary>
+public delegate void CarIsDead();

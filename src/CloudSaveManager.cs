@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CloudSaveManager : ICloudSave<SavedProperties>
+{
+	public event CloudLoadingDone onCloudLoadingDone;
+
+	public void TriggerCloudLoadingDoneEvent(LoadMessages errorMessage)
+	{
+		if (onCloudLoadingDone != null)
+		{
+			onCloudLoadingDone (errorMessage);
+		}
+	}
+
+	/// <summary>
+	/// Stores nothing, and CloudLoad returns default(SavedProperties). Callers must cope with
+	/// getting no saved data back.
+	/// </summary>
+	public void CloudSave(SavedProperties dataToSave)
+	{
+	}
+
+	public SavedProperties CloudLoad()
+	{
+		return default(SavedProperties);
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class DamageManager : MonoBehaviour
+{
+
+		public AudioClip[] HitSound;
+		public GameObject Effect;
+		public int HP = 100;
+
+		// Use this for initialization
+		void Start ()
+		{
+		}
+
+		public  void  ApplyDamage (int damage)
+		{
+			// Once HP is below zero, further hits are ignored; exactly zero still goes through
+			// again.
+			if (HP < 0)
+					return;
+		
+			if (HitSound.Length > 0) {
+					AudioSource.PlayClipAtPoint (HitSound [Random.Range (0, HitSound.Length)], transform.position);
+			}
+
+			HP -= damage;
+			if (HP <= 0) {
+					Dead ();
+			}
+		}
+
+		private void Dead ()
+		{
+		
+				if (Effect) {
+						Instantiate (Effect, transform.position, transform.rotation);
+			}
+		
+			Destroy(gameObject);
+		}
+}

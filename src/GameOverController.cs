@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// All behaviour comes from GenericInterfaceController.
+/// </summary>
+public class GameOverController : GenericInterfaceController {
+}

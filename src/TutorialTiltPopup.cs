@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TutorialTiltPopup : GenericPopup
+{
+	public Text infoText;
+	
+	// Use this for initialization
+	public override void Start ()
+	{
+		base.Start();
+		infoText.text = textManager.GetText("tiltTutorial");
+		
+	}
+	
+	public override void PerformClickActions(GameObject button)
+	{
+		// Only the close button acts: it clears tutorialTrigger and resumes play after the
+		// counter.
+		if (button.name == AllButtons.CloseTutorialTilt_Popup.ToString()) {
+			ClosePopup();
+			GenericCar.tutorialTrigger = false;
+			LevelController.Instance.ResumeGameWithCounter();
+		}
+	}
+}
