@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 

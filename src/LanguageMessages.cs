@@ -1,0 +1,8 @@
+/// <summary>
+/// How setting the language ended.
+/// </summary>
+public enum LanguageMessages
+{
+    SUCCESS,
+    ERROR
+}

@@ -1,0 +1,237 @@
+// Stand-in for UnityEngine.GameObject: components, activation, tags and layers, lookups by name
+// and tag, SendMessage, and the 4.x shortcut properties.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool keptOnLoad;
+        internal bool isAsset;
+        bool active = true;
+        Transform ownTransform;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, true)
+        {
+        }
+
+        internal GameObject(string name, bool activeSelf)
+        {
+            this.name = name;
+            active = activeSelf;
+            isAsset = EngineHost.buildingAsset;
+            ownTransform = new RectTransform();
+            Attach(ownTransform);
+            EngineHost.Register(this);
+        }
+
+        public Transform transform
+        {
+            get { return ownTransform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return active; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform parent = ownTransform.parent;
+                return active && !destroyed && (parent == null || parent.gameObject.activeInHierarchy);
+            }
+        }
+
+        public bool CompareTag(string otherTag)
+        {
+            return tag == otherTag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (active == value)
+                return;
+            bool wasActive = activeInHierarchy;
+            active = value;
+            if (wasActive && !activeInHierarchy)
+                EngineHost.Deactivate(this);
+            else if (!wasActive && activeInHierarchy)
+                EngineHost.Wake(this);
+        }
+
+        internal void Attach(Component component)
+        {
+            component.owner = this;
+            components.Add(component);
+        }
+
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(required.requiredType) == null)
+                    AddComponent(required.requiredType);
+            }
+            Component component = (Component)Activator.CreateInstance(type, true);
+            Attach(component);
+            if (activeInHierarchy)
+                EngineHost.WakeComponent(component);
+            return component;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+        }
+
+        public T GetComponent<T>()
+        {
+            return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed);
+        }
+
+        public Component GetComponent(string typeName)
+        {
+            return components.FirstOrDefault(c => c.GetType().Name == typeName && !c.destroyed);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().Where(c => !(c as Object).destroyed).ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentsInChildren<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            Collect(this, includeInactive, found);
+            return found.ToArray();
+        }
+
+        static void Collect<T>(GameObject gameObject, bool includeInactive, List<T> found)
+        {
+            if (!includeInactive && !gameObject.activeInHierarchy)
+                return;
+            found.AddRange(gameObject.GetComponents<T>());
+            foreach (Transform child in gameObject.transform.children)
+                Collect(child.gameObject, includeInactive, found);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        /// <summary>
+        /// Calls the named method, public or not, on every script of this object.
+        /// </summary>
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
+            {
+                if (!behaviour.destroyed && Messages.Send(behaviour, methodName, value))
+                    received = true;
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string path = name.TrimStart('/');
+                foreach (GameObject root in EngineHost.LiveObjects().Where(g => g.transform.parent == null && g.activeInHierarchy))
+                {
+                    string first = path.Split('/')[0];
+                    if (root.name != first)
+                        continue;
+                    if (path == first)
+                        return root;
+                    Transform found = root.transform.Find(path.Substring(first.Length + 1));
+                    if (found != null && found.gameObject.activeInHierarchy)
+                        return found.gameObject;
+                }
+                return null;
+            }
+            return EngineHost.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return EngineHost.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return FindGameObjectsWithTag(tag).FirstOrDefault();
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        internal override void DestroyNow()
+        {
+            EngineHost.DestroyGameObject(this);
+        }
+
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+    }
+}
