@@ -11,27 +11,29 @@ public static class Opening
 {
     public const string FirstScene = "SplashScreen";
 
-    /// <summary>Registers the scenes and prefabs; the host then opens FirstScene.</summary>
-    public static void Register(bool showLogo = false, bool showVideo = false, bool ads = false)
+    /// <summary>
+    /// Registers the scenes and prefabs; the host then opens FirstScene. The inspector, if given,
+    /// changes GameManager's switches before it wakes.
+    /// </summary>
+    public static void Register(System.Action<GameManager> inspector = null)
     {
         EngineHost.RegisterPrefab("Screens/EventSystem", root => root.AddComponent<EventSystem>());
         EngineHost.RegisterPrefab("Loading/LoadingPrefab", root => root.AddComponent<Image>());
-        EngineHost.RegisterScene(FirstScene, () => LayOutFirstScene(showLogo, showVideo, ads));
+        EngineHost.RegisterScene(FirstScene, () => LayOutFirstScene(inspector));
         EngineHost.RegisterScene(SceneNames.TitleScreen.ToString(), LayOutTitleScreen);
     }
 
-    static void LayOutFirstScene(bool showLogo, bool showVideo, bool ads)
+    static void LayOutFirstScene(System.Action<GameManager> inspector)
     {
         // GameManager looks the canvas up while it wakes, so it comes first.
         GameObject canvas = NewCanvas();
 
         GameObject hub = new GameObject("ScriptsHolder");
         GameManager manager = hub.AddComponent<GameManager>();
+        // Ads, logo, video and showTitleScreen stay off: the splash screen leads to the title.
         manager.multilanguage = true;
-        manager.ads = ads;
-        manager.showLogo = showLogo;
-        manager.showVideo = showVideo;
-        manager.showTitleScreen = false;
+        if (inspector != null)
+            inspector(manager);
         Child(hub, "LoadingCanvas").AddComponent<Canvas>();
         Child(hub, "GUICamera").AddComponent<Camera>();
         Child(hub, "MainSoundHolder").AddComponent<AudioSource>();
@@ -42,11 +44,18 @@ public static class Opening
         splash.AddComponent<SplashScreen>();
     }
 
+    /// <summary>A scene holding the scene's canvas and one screen of the given type.</summary>
+    public static T LayOutScreen<T>(string name) where T : GenericInterfaceController
+    {
+        GameObject screen = Child(NewCanvas(), name);
+        screen.AddComponent<CanvasGroup>();
+        return screen.AddComponent<T>();
+    }
+
     static void LayOutTitleScreen()
     {
-        GameObject screen = Child(NewCanvas(), "TitleScreen");
-        screen.AddComponent<CanvasGroup>();
-        TitleScreenController title = screen.AddComponent<TitleScreenController>();
+        TitleScreenController title = LayOutScreen<TitleScreenController>("TitleScreen");
+        GameObject screen = title.gameObject;
         title.labels = new[] { Child(screen, "PlayLabel").AddComponent<Text>(), Child(screen, "MoreGamesLabel").AddComponent<Text>() };
     }
 

@@ -38,8 +38,8 @@ public class AdvertisementManager : MonoBehaviour, IAds
     }
 
     /// <summary>
-    /// Shows an interstitial and raises onFullScreenAdClosed once it is dismissed, fails, or has
-    /// not appeared within time seconds.
+    /// Shows an interstitial and raises onFullScreenAdClosed once it is dismissed, or when none
+    /// has appeared within time seconds (a request that does not fill ends this way).
     /// </summary>
     public void ShowFullScreenAd(string id, float time)
     {
@@ -81,22 +81,12 @@ public class AdvertisementManager : MonoBehaviour, IAds
 
     void OnFailedToReceiveAdInterstitial(string error)
     {
-        CloseOnNextFrame();
+        DebugMessages.Write("Full screen ad failed: " + error);
     }
 
     void OnDismissScreenInterstitial()
     {
-        CloseOnNextFrame();
-    }
-
-    /// <summary>
-    /// The Preloader subscribes to onFullScreenAdClosed just after ShowFullScreenAd returns, so an
-    /// answer that arrives during that call must not close the ad before it listens.
-    /// </summary>
-    void CloseOnNextFrame()
-    {
-        CancelInvoke("CloseFullScreenAd");
-        Invoke("CloseFullScreenAd", 0f);
+        CloseFullScreenAd();
     }
 
     void UnsubscribeFromAgent()

@@ -20,6 +20,8 @@ public class TweenManager : ITweenAnimation
         ht.Add("oncomplete", onComplete);
         ht.Add("oncompletetarget", onCompleteTarget);
         ht.Add("delay", delay);
+        // Interface tweens run on real time, so popups still move while the game is paused.
+        ht.Add("ignoretimescale", true);
         // An empty string means the completion method takes no argument.
         if (!string.IsNullOrEmpty(onCompleteParams))
             ht.Add("oncompleteparams", onCompleteParams);

@@ -14,6 +14,7 @@ public abstract class EngineTest : IDisposable
     {
         EngineHost.Reset();
         PlayerPrefs.FilePath = prefsFile;
+        Application.systemLanguage = SystemLanguage.English;
     }
 
     public virtual void Dispose()
@@ -22,12 +23,47 @@ public abstract class EngineTest : IDisposable
         File.Delete(prefsFile);
     }
 
-    /// <summary>Opens the first scene as the start does and runs frames until the hub is up.</summary>
-    protected GameManager StartGame(bool showLogo = false, bool showVideo = false, bool ads = false)
+    /// <summary>Opens the first scene as the start does and runs a frame, so the hub is up.</summary>
+    protected GameManager StartGame(Action<GameManager> inspector = null)
     {
-        Opening.Register(showLogo, showVideo, ads);
+        Opening.Register(inspector);
         EngineHost.OpenScene(Opening.FirstScene);
         EngineHost.RunFrame();
         return GameManager.Instance;
+    }
+
+    /// <summary>Runs frames until the screen of type T is the loader's current one and answers clicks.</summary>
+    protected static T WaitForScreen<T>() where T : GenericInterfaceController
+    {
+        Assert(EngineHost.RunUntil(() =>
+        {
+            T screen = UnityEngine.Object.FindObjectOfType<T>();
+            return screen && AssetsLoaderManager.currentInterface == screen && !GameObject.Find("LoadingPrefab(Clone)");
+        }), typeof(T).Name + " did not load");
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>Starts the game and lets the splash end, as the start does, up to the title screen.</summary>
+    protected TitleScreenController ReachTitleScreen()
+    {
+        StartGame();
+        EngineHost.RunFor(0.5f);
+        GameObject.Find("SplashScreen").GetComponent<Animator>().Play("Done");
+        return WaitForScreen<TitleScreenController>();
+    }
+
+    /// <summary>Clicks a button as ButtonsEventTriggers reports it: a down event with its object.</summary>
+    protected static void Click(string buttonName)
+    {
+        GameObject button = new GameObject(buttonName);
+        GameManager.Instance.GetInputManager().TriggerButtonDownEvent(button);
+        UnityEngine.Object.Destroy(button);
+        EngineHost.RunFrame();
+    }
+
+    static void Assert(bool condition, string message)
+    {
+        if (!condition)
+            throw new Xunit.Sdk.XunitException(message);
     }
 }

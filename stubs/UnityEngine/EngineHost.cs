@@ -293,20 +293,38 @@ namespace UnityEngine
                 Deactivate(child.gameObject);
         }
 
+        /// <summary>
+        /// Every script of the hierarchy gets OnDisable and OnDestroy while all of its objects are
+        /// still whole; then the hierarchy goes.
+        /// </summary>
         internal static void DestroyGameObject(GameObject gameObject)
         {
             if (gameObject.destroyed)
                 return;
-            foreach (Transform child in gameObject.transform.children.ToList())
-                DestroyGameObject(child.gameObject);
-            foreach (Component c in gameObject.components.ToList())
-                DestroyComponent(c);
-            gameObject.destroyed = true;
+            List<GameObject> hierarchy = new List<GameObject>();
+            Collect(gameObject, hierarchy);
+            foreach (GameObject g in hierarchy)
+            {
+                foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
+                    SendDestroy(b);
+            }
             Transform parent = gameObject.transform.parent;
             if (parent != null)
                 parent.children.Remove(gameObject.transform);
-            gameObject.transform.destroyed = true;
-            world.Remove(gameObject);
+            foreach (GameObject g in hierarchy)
+            {
+                foreach (Component c in g.components)
+                    Forget(c);
+                g.destroyed = true;
+                world.Remove(g);
+            }
+        }
+
+        static void Collect(GameObject gameObject, List<GameObject> hierarchy)
+        {
+            hierarchy.Add(gameObject);
+            foreach (Transform child in gameObject.transform.children)
+                Collect(child.gameObject, hierarchy);
         }
 
         internal static void DestroyComponent(Component component)
@@ -315,16 +333,23 @@ namespace UnityEngine
                 return;
             Behaviour b = component as Behaviour;
             if (b != null)
-            {
-                DisableBehaviour(b);
-                if (b.awoken)
-                    Call(b, "OnDestroy", null);
-                coroutines.RemoveAll(co => co.owner == b);
-                invokes.RemoveAll(i => i.target == b);
-            }
+                SendDestroy(b);
+            Forget(component);
+            component.gameObject.components.Remove(component);
+        }
+
+        static void SendDestroy(Behaviour b)
+        {
+            DisableBehaviour(b);
+            if (b.awoken && !b.destroyed)
+                Call(b, "OnDestroy", null);
+        }
+
+        static void Forget(Component component)
+        {
             component.destroyed = true;
-            if (!(component is Transform))
-                component.gameObject.components.Remove(component);
+            coroutines.RemoveAll(co => co.owner == component);
+            invokes.RemoveAll(i => i.target == component);
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)

@@ -287,7 +287,12 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public string text { get; internal set; }
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
+        public string text { get; private set; }
     }
 
     public static class Resources
@@ -311,7 +316,7 @@ namespace UnityEngine
                 return null;
             string extension = Path.GetExtension(file).ToLowerInvariant();
             if (textExtensions.Contains(extension))
-                asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+                asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             else if (extension == ".wav")
                 asset = AudioClip.FromWave(Path.GetFileName(path), File.ReadAllBytes(file));
             else

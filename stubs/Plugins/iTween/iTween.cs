@@ -4,7 +4,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// One tween, a component on the object it moves or scales. Each frame (Update, Time.deltaTime)
+/// One tween, a component on the object it moves or scales. Each frame (Update, Time.deltaTime,
+/// or Time.unscaledDeltaTime with "ignoretimescale" true)
 /// it waits out "delay", then takes the value from what it is at that moment to the target over
 /// "time" along the "easetype" curve (easeOutExpo when none is named). At the end it sets the
 /// target exactly, removes itself and sends "oncomplete" to "oncompletetarget" (the tweened
@@ -37,6 +38,7 @@ public class iTween : MonoBehaviour
     private string vectorKey;
     private float duration;
     private float delay;
+    private bool unscaled;
     private EaseType ease;
     private string onComplete;
     private GameObject onCompleteTarget;
@@ -72,6 +74,7 @@ public class iTween : MonoBehaviour
         tween.vectorKey = vectorKey;
         tween.duration = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
         tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+        tween.unscaled = args.ContainsKey("ignoretimescale") && Convert.ToBoolean(args["ignoretimescale"]);
         tween.ease = args.ContainsKey("easetype") ? ToEaseType(args["easetype"]) : EaseType.easeOutExpo;
         tween.onComplete = args.ContainsKey("oncomplete") ? (string)args["oncomplete"] : null;
         object completeTarget = args["oncompletetarget"];
@@ -81,7 +84,7 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
-        elapsed += Time.deltaTime;
+        elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
         if (elapsed < delay)
         {
             return;
