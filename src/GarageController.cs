@@ -48,6 +48,7 @@ public class GarageController: GenericInterfaceController {
                 // Moves the rating threshold ten levels past the current count; with 12 levels
                 // done it becomes 22.
                 savedProperties.levelToRate = savedProperties.levelsDone + 10;
+                LoadPopup(PopupNames.Rate_Popup);
             }
         }
     }
@@ -122,7 +123,7 @@ public class GarageController: GenericInterfaceController {
         if (savedProperties.totalCoinsSpend >= 14000) {
             GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Spend14000Coins);
         }
-        if (upgrade == gameStatus.currentArmor) {
+        if (prices == Enums.armorPrices) {
             savedProperties.shield = GetMaxAmountOfShield();
             GameManager.Instance.GetSoundManager().AddFxSound(GameManager.mainSoundHolder, "interfata/ROBOTIC Mech Movement 02 Leg + Footstep (stereo)", false);
         } else {

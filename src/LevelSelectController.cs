@@ -93,6 +93,9 @@ public class LevelSelectController : GenericInterfaceController {
             savedProperties.currentLevel = savedProperties.currentCar * levelsPerWorld + selectedLevel;
             LoadNewScene(SceneNames.Garage, true, LoadingDirection.TopToBottom, LoadingGraphics.LoadingPrefab.ToString());
         }
+        if (button.name == AllButtons.UnlockBtn_LevelSelect.ToString()) {
+            Unibiller.initiatePurchase(Unibiller.AllNonConsumablePurchasableItems[currentWorld - 1].Id);
+        }
         if (button.name == AllButtons.GooglePlayButton.ToString()) {
             Application.ExternalEval("parent.location.href='https://play.google.com/store/apps/details?id=com.example.gunrider'");
             GA.API.Design.NewEvent("GooglePlay:Worlds");

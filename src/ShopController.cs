@@ -149,6 +149,7 @@ public class ShopController : GenericInterfaceController
 
 		instance.RefreshFreeButtons();
 
+		BuyConfirmationPopup.unlockedWorld = false;
 		BuyConfirmationPopup.prize = freeRewards[(int)action].ToString();
 		GameManager.Instance.GetAssetLoader().LoadPopup(PopupNames.BuyConfirmationPopup , instance.gameObject);
 	}

@@ -11,6 +11,20 @@ public class WorldLocker : MonoBehaviour {
     int currentWorld;
 
     void Start() {
+        Unibiller.onBillerReady += onBillerReady;
+        Unibiller.onTransactionsRestored += onTransactionsRestored;
+        Unibiller.onPurchaseCancelled += onCancelled;
+        Unibiller.onPurchaseFailed += onFailed;
+        Unibiller.onPurchaseCompleteEvent += onPurchased;
+        Unibiller.Initialise();
+    }
+
+    void OnDestroy() {
+        Unibiller.onBillerReady -= onBillerReady;
+        Unibiller.onTransactionsRestored -= onTransactionsRestored;
+        Unibiller.onPurchaseCancelled -= onCancelled;
+        Unibiller.onPurchaseFailed -= onFailed;
+        Unibiller.onPurchaseCompleteEvent -= onPurchased;
     }
 
     public void Initialize(int _currentWorld) {

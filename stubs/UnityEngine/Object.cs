@@ -127,13 +127,17 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
+        /// <summary>The array's element type is the type asked for, as the engine makes it.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            return EngineHost.LiveObjects()
+            Object[] found = EngineHost.LiveObjects()
                 .Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components)
                 .Where(c => type.IsInstanceOfType(c))
                 .ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object

@@ -34,12 +34,12 @@ public static class AdmobAdAgent
 
     /// <summary>
     /// Registers the object that receives the ad answers and keeps it across scene loads;
-    /// instanceFound turns true. An object handed in while instanceFound is already true is a
-    /// duplicate: it is destroyed so that one listener stays.
+    /// instanceFound turns true. An object handed in while instanceFound is already true and the
+    /// registered listener still exists is a duplicate: it is destroyed so that one listener stays.
     /// </summary>
     public static void RetainGameObject(ref bool instanceFound, GameObject gameObject)
     {
-        if (instanceFound)
+        if (instanceFound && listener)
         {
             UnityEngine.Object.Destroy(gameObject);
             return;
@@ -65,6 +65,31 @@ public static class AdmobAdAgent
         if (OnFailedToReceiveAdInterstitial != null)
         {
             OnFailedToReceiveAdInterstitial(err);
+        }
+    }
+    #endregion
+
+    #region Host entries
+    /// <summary>
+    /// Host entry: the player closes an interstitial, as the native plugin reports it. No ad
+    /// fills here, so only a host raises this.
+    /// </summary>
+    public static void TriggerDismissScreenInterstitialEvent()
+    {
+        if (OnDismissScreenInterstitial != null)
+        {
+            OnDismissScreenInterstitial();
+        }
+    }
+
+    /// <summary>
+    /// Host entry: the ad is taken off the screen, as the native plugin reports it.
+    /// </summary>
+    public static void TriggerAdHiddenEvent()
+    {
+        if (OnAdHidden != null)
+        {
+            OnAdHidden();
         }
     }
     #endregion
