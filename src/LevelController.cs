@@ -311,6 +311,7 @@ public class LevelController : MonoBehaviour, ILevelController
 		}
 		else
 		{
+			paused = false;
 			Time.timeScale = 1f;
 			Debug.Log("resume");
 			GetAllSoundAndPlay();

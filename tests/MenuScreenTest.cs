@@ -40,12 +40,9 @@ public abstract class MenuScreenTest : EngineTest
 
     GoogleGPGSAgent.OnAchievementUnlocked_Delegate achievementUnlocked;
 
-    /// <summary>Billing keeps its subscribers between tests: leave the scene so the scripts release them.</summary>
     public override void Dispose()
     {
         GoogleGPGSAgent.OnAchievementUnlocked -= achievementUnlocked;
-        EngineHost.RegisterScene("Closed", () => { });
-        EngineHost.OpenScene("Closed");
         base.Dispose();
     }
 

@@ -33,15 +33,14 @@ namespace UnityEngine
             public float repeat;
         }
 
-        /// <summary>Host entry: clears the world, the time, the input and every registration.</summary>
+        /// <summary>
+        /// Host entry: quits as the engine does (every object goes, with OnDisable and OnDestroy),
+        /// then clears the time, the input and every registration.
+        /// </summary>
         public static void Reset()
         {
-            foreach (GameObject gameObject in world)
-            {
-                gameObject.destroyed = true;
-                foreach (Component component in gameObject.components)
-                    component.destroyed = true;
-            }
+            foreach (GameObject root in world.Where(g => g.transform.parent == null).ToList())
+                DestroyGameObject(root);
             world.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
