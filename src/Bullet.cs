@@ -21,12 +21,12 @@ public class Bullet : MonoBehaviour
 		
 		RaycastHit hit;
 		RaycastHit hitWall;
-			// Checks only the DynamicObjects layer; a TM4OBJ hit closer than the target blocks the
+			// Checks only the DynamicObjects layer; a T4MObj hit closer than the target blocks the
 			// shot.
 			if (Physics.Raycast(fireRay, out hit, fireRayLenght, (1 << LayerMask.NameToLayer("DynamicObjects"))))
 			{
 				distanceToTarget = Vector3.Distance(transform.position, hit.point);
-				if (Physics.Raycast(fireRay, out hitWall, distanceToTarget, (1 << LayerMask.NameToLayer("TM4OBJ"))))
+				if (Physics.Raycast(fireRay, out hitWall, distanceToTarget, (1 << LayerMask.NameToLayer("T4MObj"))))
 				{
 					objWasHit = false;
 					Destroy(gameObject, 1f);

@@ -392,6 +392,10 @@ public abstract class WheelCar : GenericCar
 			// four-wheeled car is off the ground.
 			wheelsOnAir = 0;
 
+			// The brake is timed once a step, for all the wheels together.
+			if(inputReader.down&&!GenericCar.autoAccelerate)
+				brakeTime+=Time.deltaTime;
+
 			WheelActions (wheelFL);
 			WheelActions (wheelFR);
 			WheelActions (wheelRL);
@@ -594,7 +598,6 @@ public abstract class WheelCar : GenericCar
 		if (inputReader.down&&!GenericCar.autoAccelerate)
 		{
 
-			brakeTime+=Time.deltaTime;
 			// After holding brake for over 3 seconds the car reverses at half drag force until RPM
 			// reaches -maxRPM/4.
 			if(brakeTime>3)

@@ -193,10 +193,11 @@ public static class LevelScene
     /// <c>CenterOfMass</c>; <c>RayCastDamageOrigin</c>; <c>RayCastDamageDestination</c> with one probe,
     /// <c>Front</c>; <c>BodyCollider</c> (tag Player); <c>Wheels</c> FL, FR, RL, RR; <c>WheelColliders</c>
     /// FL, FR, RL, RR, ML, MR; <c>LookAt</c> below (flips are read against it); the suspensions
-    /// <c>SuspentionFL..RR</c>; <c>TurretBase</c>/<c>TurretArm</c> with <c>GunRight</c>, <c>GunLeft</c>
-    /// and <c>GunFront</c> (muzzle flashes, shell outlets); the Buggy's cogs; the Hummer's
-    /// <c>RocketLauncher</c> with six parked rockets; the Drill's engine, jets and <c>screw_Left</c>,
-    /// <c>screw_Right</c>. The script's public fields are set by name, as the inspector does.
+    /// <c>SuspentionFL..RR</c>; <c>TurretMount</c>/<c>TurretBase</c>/<c>TurretArm</c> with
+    /// <c>GunRight</c>, <c>GunLeft</c> and <c>GunFront</c> (muzzle flashes 1 ahead, shell outlets);
+    /// the Buggy's cogs; the Hummer's <c>RocketLauncher</c> with six parked rockets; the Drill's
+    /// engine, jets and <c>screw_Left</c>, <c>screw_Right</c>. The script's public fields are set by
+    /// name, as the inspector does.
     /// </summary>
     public static GameObject BuildTruck(Truck truck, string name)
     {
@@ -230,10 +231,27 @@ public static class LevelScene
         SetLayer(root, PlayerLayer);
 
         MonoBehaviour script = truck == Truck.Buggy ? root.AddComponent<BuggyTruck>() : truck == Truck.Hummer ? (MonoBehaviour)root.AddComponent<HummerTruck>() : root.AddComponent<DrillTruck>();
-        GameObject turret = Child(root, "TurretBase");
-        turret.transform.localPosition = new Vector3(0f, 1.8f, 0f);
+        // The turret lies on its side in its model: the mount turns the base's z axis (the yaw its
+        // script turns) upward, so that at rest the barrels point ahead along the bullets' y axis
+        // and the guns' x axis (their spin). For a target ahead the Buggy's script aims its arm at
+        // 270 degrees and its base at 0, the others' scripts their base at 180.
+        GameObject mount = Child(root, "TurretMount");
+        mount.transform.localPosition = new Vector3(0f, 1.8f, 0f);
+        mount.transform.localEulerAngles = new Vector3(270f, truck == Truck.Buggy ? 90f : 270f, 0f);
+        GameObject turret = Child(mount, "TurretBase");
         GameObject arm = Child(turret, "TurretArm");
         GameObject right = Child(arm, "GunRight"), left = Child(arm, "GunLeft"), front = Child(root, "GunFront");
+        right.transform.position = arm.transform.position + new Vector3(0.4f, 0f, 0f);
+        left.transform.position = arm.transform.position - new Vector3(0.4f, 0f, 0f);
+        if (truck == Truck.Buggy)
+        {
+            arm.transform.localEulerAngles = new Vector3(0f, 270f, 0f);
+            right.transform.localEulerAngles = left.transform.localEulerAngles = new Vector3(0f, 270f, 0f);
+        }
+        else
+        {
+            turret.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
+        }
         Set(script, "turretBaseZ", turret);
         Set(script, "turretArmX", arm);
         Set(script, "turretGunFront", front);
@@ -281,7 +299,7 @@ public static class LevelScene
     static GameObject Muzzle(GameObject gun)
     {
         GameObject muzzle = Child(gun, "MuzzleFlash");
-        muzzle.transform.localPosition = new Vector3(0f, 0f, 1f);
+        muzzle.transform.position = gun.transform.position + Vector3.forward;
         return muzzle;
     }
 
@@ -386,6 +404,8 @@ public static class LevelScene
             root.AddComponent<DamageRocketAuto>();
             root.AddComponent<MoverMissile>().Speed = 20f;
         });
+        // The enemy mortar shell: MoverBullet flies it, homes it on a marker and deals its blast
+        // (as DamageRocketAuto does for the rocket), so no DamageMortarAuto beside it hits twice.
         EngineHost.RegisterPrefab("Bullet/MortarAuto", root =>
         {
             Projectile(root, 0.5f);
@@ -393,7 +413,6 @@ public static class LevelScene
             mover.Lifetime = 10;
             mover.Speed = mover.SpeedMax = 30f;
             mover.ExplosionRadius = 5f;
-            root.AddComponent<DamageMortarAuto>();
         });
         // The beam hurts only with an Explosion (its hit effect) set.
         EngineHost.RegisterPrefab("Bullet/LaserAuto", root =>

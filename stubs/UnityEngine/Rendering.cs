@@ -152,7 +152,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly List<Vector3> positions = new List<Vector3>();
+        // A new line has two points, as in the engine.
+        readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
 
         public void SetVertexCount(int count)
         {

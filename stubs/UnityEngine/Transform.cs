@@ -18,8 +18,8 @@ namespace UnityEngine
         Transform parentTransform;
 
         public Vector3 localPosition = Vector3.zero;
-        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+        Quaternion ownRotation = Quaternion.identity;
 
         internal Transform()
         {
@@ -150,6 +150,13 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
             set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+
+        /// <summary>Kept normalized, as the engine keeps a transform's rotation.</summary>
+        public Quaternion localRotation
+        {
+            get { return ownRotation; }
+            set { ownRotation = Quaternion.Normalize(value); }
         }
 
         public Quaternion rotation
