@@ -389,7 +389,7 @@ public static class LevelScene
         {
             Projectile(root, 0.3f).enabled = false;
             root.AddComponent<MoverMissile>().enabled = false;
-            root.AddComponent<AudioSource>().playOnAwake = false;
+            root.AddComponent<AudioSource>();
             Damage damage = root.AddComponent<Damage>();
             damage.Damage = 30;
             damage.ExplosionRadius = 5f;

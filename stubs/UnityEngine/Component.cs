@@ -54,11 +54,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(string typeName)
-        {
-            return owner.GetComponent(typeName);
-        }
-
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
@@ -110,8 +105,6 @@ namespace UnityEngine
         public AudioSource audio { get { return owner.audio; } }
         public Animation animation { get { return owner.animation; } }
         public Camera camera { get { return owner.camera; } }
-        public Light light { get { return owner.light; } }
-        public ParticleSystem particleSystem { get { return owner.particleSystem; } }
         public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
     }
 
@@ -158,11 +151,6 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, methodName, time, -1f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineHost.AddInvoke(this, methodName, time, repeatRate);
-        }
-
         public void CancelInvoke()
         {
             EngineHost.CancelInvoke(this, null);
@@ -173,24 +161,9 @@ namespace UnityEngine
             EngineHost.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return EngineHost.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineHost.StartCoroutine(this, routine);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineHost.StopCoroutines(this, routine);
         }
 
         public void StopAllCoroutines()
@@ -214,10 +187,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 

@@ -148,7 +148,6 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 foreach (Behaviour b in Running(true))
                     Call(b, "FixedUpdate", null);
-                ResumeCoroutines(y => y is WaitForFixedUpdate);
             }
             Time.deltaTime = frameDelta;
 
@@ -420,11 +419,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == (Object)target && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (Object)target && i.method == method);
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeCall call in invokes.Where(i => i.due <= Time.time).ToList())
@@ -520,7 +514,7 @@ namespace UnityEngine
                 object y = co.waitingFor;
                 if (!phase(y))
                     continue;
-                bool endOfFrame = y is WaitForEndOfFrame || y is WaitForFixedUpdate;
+                bool endOfFrame = y is WaitForEndOfFrame;
                 if (!endOfFrame && co.lastFrame == Time.frameCount)
                     continue;
                 if (y is WaitForSeconds && Time.time < co.resumeAt)

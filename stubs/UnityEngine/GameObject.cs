@@ -117,11 +117,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed);
         }
 
-        public Component GetComponent(string typeName)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == typeName && !c.destroyed);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.OfType<T>().Where(c => !(c as Object).destroyed).ToArray();
@@ -214,11 +209,6 @@ namespace UnityEngine
             return FindGameObjectsWithTag(tag).FirstOrDefault();
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
         internal override void DestroyNow()
         {
             EngineHost.DestroyGameObject(this);
@@ -230,8 +220,6 @@ namespace UnityEngine
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
     }
 }

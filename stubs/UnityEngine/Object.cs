@@ -22,11 +22,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         static bool IsNull(Object obj)
         {
             return ReferenceEquals(obj, null) || obj.destroyed;
@@ -120,11 +115,6 @@ namespace UnityEngine
                 t.position = position;
                 t.rotation = rotation;
             });
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
         }
 
         /// <summary>The array's element type is the type asked for, as the engine makes it.</summary>

@@ -16,20 +16,6 @@ namespace UnityEngine
             get { return new Bounds(transform.position, Vector3.zero); }
         }
 
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody body = t.GetComponent<Rigidbody>();
-                    if (body)
-                        return body;
-                }
-                return null;
-            }
-        }
-
         internal static float MaxScale(Transform t)
         {
             Vector3 s = t.lossyScale;
@@ -100,14 +86,6 @@ namespace UnityEngine
         ContinuousDynamic
     }
 
-    public enum ForceMode
-    {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -164,7 +142,6 @@ namespace UnityEngine
         public Collider collider;
 
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public struct ContactPoint
@@ -177,7 +154,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts;
-        public Vector3 relativeVelocity;
 
         /// <summary>Host entry: the engine builds these; a host sends one with OnCollisionEnter.</summary>
         public Collision(Collider other, Vector3 point)
@@ -188,7 +164,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics

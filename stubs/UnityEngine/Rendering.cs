@@ -12,8 +12,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
 
         public static Camera main
         {
@@ -64,8 +62,6 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class Texture : Object
@@ -110,7 +106,7 @@ namespace UnityEngine
         public Material sharedMaterial;
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        /// <summary>The mesh's size in its own space; the world bounds follow the transform.</summary>
+        /// <summary>Host entry: the mesh's size in its own space; the world bounds follow the transform.</summary>
         public Vector3 localSize = Vector3.one;
 
         /// <summary>Reading it gives this renderer its own copy, as the engine does.</summary>
@@ -155,21 +151,9 @@ namespace UnityEngine
         // A new line has two points, as in the engine.
         readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
 
-        public void SetVertexCount(int count)
-        {
-            while (positions.Count < count)
-                positions.Add(Vector3.zero);
-            if (positions.Count > count)
-                positions.RemoveRange(count, positions.Count - count);
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
-        }
-
-        public void SetWidth(float start, float end)
-        {
         }
     }
 
@@ -250,11 +234,6 @@ namespace UnityEngine
             playing = clipName;
             return true;
         }
-
-        public bool IsPlaying(string clipName)
-        {
-            return playing == clipName;
-        }
     }
 
     public struct AnimatorStateInfo
@@ -315,8 +294,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         [NonSerialized] bool playing;
         [NonSerialized] float position;
 
@@ -330,9 +307,6 @@ namespace UnityEngine
             get { return position; }
             set { position = value; }
         }
-
-        /// <summary>The clips played one-shot by this source, in order (nothing is heard).</summary>
-        [NonSerialized] public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
         public void Play()
         {
@@ -348,16 +322,6 @@ namespace UnityEngine
         public void Pause()
         {
             playing = false;
-        }
-
-        public void PlayOneShot(AudioClip oneShot)
-        {
-            oneShots.Add(oneShot);
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-            oneShots.Add(oneShot);
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

@@ -63,7 +63,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -370,58 +369,23 @@ namespace UnityEngine
             File.WriteAllText(file, JsonSerializer.Serialize(Values));
         }
 
-        static void Set(string key, string value)
+        public static void SetString(string key, string value)
         {
             Values[key] = value;
             Write();
         }
 
-        public static void SetString(string key, string value) { Set(key, "s:" + value); }
-        public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
-
-        static string Get(string key, string kind)
+        public static string GetString(string key)
         {
             string value;
-            if (Values.TryGetValue(key, out value) && value.StartsWith(kind + ":"))
-                return value.Substring(2);
-            return null;
-        }
-
-        public static string GetString(string key) { return GetString(key, string.Empty); }
-        public static string GetString(string key, string defaultValue) { return Get(key, "s") ?? defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            string value = Get(key, "i");
-            return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string value = Get(key, "f");
-            return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
+            return Values.TryGetValue(key, out value) ? value : string.Empty;
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Write();
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
             Write();
         }
     }
@@ -529,6 +493,7 @@ namespace UnityEngine
 
     public static class Cursor
     {
+        /// <summary>Host entry (read): the texture the cursor shows; nothing is drawn.</summary>
         public static Texture2D current;
 
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)

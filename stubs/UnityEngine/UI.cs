@@ -21,8 +21,6 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public float alpha = 1f;
     }
 
     public class CanvasRenderer : Component
@@ -74,11 +72,6 @@ namespace UnityEngine
                 listeners.Add(call);
             }
 
-            public void RemoveListener(UnityAction call)
-            {
-                listeners.Remove(call);
-            }
-
             public void RemoveAllListeners()
             {
                 listeners.Clear();
@@ -121,20 +114,16 @@ namespace UnityEngine
         public class Text : Graphic
         {
             public string text = string.Empty;
-            public Font font;
-            public int fontSize = 14;
         }
 
         public class Image : Graphic
         {
             public Sprite sprite;
-            public float fillAmount = 1f;
         }
 
         public struct SpriteState
         {
             public Sprite highlightedSprite;
-            public Sprite pressedSprite;
             public Sprite disabledSprite;
         }
 
@@ -163,7 +152,6 @@ namespace UnityEngine
     {
         public class PointerEventData
         {
-            public Vector2 position;
         }
 
         public interface IPointerEnterHandler
