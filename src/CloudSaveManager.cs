@@ -13,8 +13,8 @@ public class CloudSaveManager : ICloudSave<SavedProperties>
 	}
 
 	/// <summary>
-	/// Stores nothing, and CloudLoad returns default(SavedProperties). Callers must cope with
-	/// getting no saved data back.
+	/// Stores nothing, so CloudLoad reports ERROR and returns default(SavedProperties). Callers
+	/// must cope with getting no saved data back.
 	/// </summary>
 	public void CloudSave(SavedProperties dataToSave)
 	{
@@ -22,6 +22,7 @@ public class CloudSaveManager : ICloudSave<SavedProperties>
 
 	public SavedProperties CloudLoad()
 	{
+		TriggerCloudLoadingDoneEvent(LoadMessages.ERROR);
 		return default(SavedProperties);
 	}
 }

@@ -451,7 +451,10 @@ public class GameManager : MonoBehaviour
         // Without ads the sequence starts on the next Update. With ads it waits until
         // FullScreenAdIsClosed sets adClosed.
         if (useAds)
+        {
             AdmobAdAgent.OnReceiveAd += OnReceiveAd;
+            ShowFullScreenAd(AdsSettings.bannerPreloader, 10f);
+        }
         else
             adClosed = true;
     }
@@ -540,6 +543,7 @@ public class GameManager : MonoBehaviour
     void LoadCloudData()
     {
         cloudSaveManager.onCloudLoadingDone += CloudLoadingIsDone;
+        cloudSaveManager.CloudLoad();
     }
 
     /// <summary>

@@ -21,13 +21,13 @@ public class GarageController: GenericInterfaceController {
         // Runs right after the coroutine starts, before its first frame yields, so shield is
         // refilled to the armor maximum on every garage visit.
         savedProperties.shield = GetMaxAmountOfShield();
-        savedProperties.currentCar = 2;
     }
 
     IEnumerator Initialize() {
         yield return new WaitForEndOfFrame();
         InitializeThreeStateButtons();
         InitializeLabels();
+        FindObjectOfType<GarageBars>().UpdateBars();
         // Uses lifetime coins, meaning current coins plus coins already spent, so spending does
         // not lower the total.
         if (savedProperties.coins + savedProperties.totalCoinsSpend > 14000) {
@@ -146,6 +146,7 @@ public class GarageController: GenericInterfaceController {
         // Buttons are rebuilt after saving so they show the new upgrade level.
         InitializeThreeStateButtons();
         car.ActivateCurrentUpgrades();
+        FindObjectOfType<GarageBars>().UpdateBars();
     }
 
     private bool CheckMoney(int price) {

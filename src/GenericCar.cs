@@ -184,9 +184,8 @@ public abstract class GenericCar : MonoBehaviour, ICar {
 	}
 
 	/// <summary>
-	/// Shield absorbs damage first; overflow goes to life. Death is checked only on the branch
-	/// where the shield was already empty, so the hit that breaks the shield never kills, even if
-	/// life drops to zero.
+	/// Shield absorbs damage first; overflow goes to life. A hit that takes life to zero or below
+	/// kills, whichever branch took it.
 	/// </summary>
 	public void ApplyDamage(float damage) {
 		if(!LevelController.stopCar) {
@@ -204,13 +203,13 @@ public abstract class GenericCar : MonoBehaviour, ICar {
 			} else {
 				LevelController.carLife -= damage;
 				TriggerLifeChangedEvent(LevelController.carLife);
+			}
 
-				// The carDead check makes the death event and explosion happen only once.
-				if(LevelController.carLife <= 0 && !LevelController.carDead) {
-					LevelController.carDead = true;
-					TriggerCarIsDeadEvent();
-					DestroyCar ();
-				}
+			// The carDead check makes the death event and explosion happen only once.
+			if(LevelController.carLife <= 0 && !LevelController.carDead) {
+				LevelController.carDead = true;
+				TriggerCarIsDeadEvent();
+				DestroyCar ();
 			}
 		}
 	}

@@ -64,7 +64,7 @@ public class InApps : MonoBehaviour
 		foreach(PurchasableItem product in Unibiller.AllPurchasableItems)
 		{
 			
-			packs.FindChild(product.Id).GetComponent<Pack>().price.text = product.priceInLocalCurrency.ToString("#########.##") + " " + product.isoCurrencySymbol; 
+			packs.FindChild(product.Id).GetComponent<Pack>().price.text = product.priceInLocalCurrency.ToString("0.##") + " " + product.isoCurrencySymbol; 
 			packs.FindChild(product.Id).GetComponent<Pack>().label.text = product.name;
 
 			string coinsText = string.Empty;

@@ -61,17 +61,17 @@ public class SaveManager : ISave<SavedProperties>
     }
 
     /// <summary>
-    /// Raises SUCCESS or ERROR before returning. Corrupt data yields default properties, but
-    /// invalid Base64 throws from FromBase64String before the try block.
+    /// Raises SUCCESS or ERROR before returning. Corrupt data, invalid Base64 included, yields
+    /// default properties.
     /// </summary>
     public SavedProperties DeserializeProperties(string content)
     {
-        MemoryStream stream = new MemoryStream(Convert.FromBase64String(content));
         BinaryFormatter formatter = new BinaryFormatter();
         formatter.Binder = new VersionDeserializationBinder();
         SavedProperties properties = new SavedProperties();
         try
         {
+            MemoryStream stream = new MemoryStream(Convert.FromBase64String(content));
             properties = formatter.Deserialize(stream) as SavedProperties;
             TriggerLoadingDoneEvent(LoadMessages.SUCCESS);
         }

@@ -45,7 +45,7 @@ public class WorldLocker : MonoBehaviour {
 
     private void onBillerReady(UnibillState state) {
         // Purchasable items are indexed from world 1 onward, so world 1 uses item 0.
-        string priceLabel = Unibiller.AllNonConsumablePurchasableItems[currentWorld - 1].priceInLocalCurrency.ToString("#########.##") + " " + Unibiller.AllNonConsumablePurchasableItems[currentWorld - 1].isoCurrencySymbol;
+        string priceLabel = Unibiller.AllNonConsumablePurchasableItems[currentWorld - 1].priceInLocalCurrency.ToString("0.##") + " " + Unibiller.AllNonConsumablePurchasableItems[currentWorld - 1].isoCurrencySymbol;
         string buttonText = GameManager.Instance.GetTextmanager().GetText("unlock");
         buttonText = buttonText.Replace("%X%", priceLabel);
         buttonLabel.text = buttonText;

@@ -23,6 +23,7 @@ public class GarageTests : MenuScreenTest
         saved.currentLevel = 4;
         saved.currentArmor = new[] { 2, 2, 0 };
         saved.currentWeapon = new[] { 2, 2, 0 };
+        saved.health = 70f;
         GarageController garage = Load<GarageController>(SceneNames.Garage);
         int car = saved.currentCar;
         ThreeStateUpgradeButon[] buttons = garage.upgradeButtons;
@@ -35,6 +36,8 @@ public class GarageTests : MenuScreenTest
         Assert.True(buttons[0].GetComponent<Button>().interactable);
         Assert.False(buttons[1].GetComponent<Button>().interactable);
         Assert.False(preview.Find("Weapon1").gameObject.activeSelf);
+        // The bars are 200 pixels at 100 points.
+        Assert.Equal(140f, bars.healthBar.rectTransform.rect.width);
         Assert.False(bars.shieldBar.transform.parent.gameObject.activeSelf);
 
         Click("Weapon1_Garage");
@@ -49,10 +52,7 @@ public class GarageTests : MenuScreenTest
 
         Click("Weapon2_Garage");
         Click("Armor1_Garage");
-        // The bars are 200 pixels at 100 points.
-        bars.UpdateBars();
         Assert.True(bars.shieldBar.transform.parent.gameObject.activeSelf);
-        Assert.Equal(200f, bars.healthBar.rectTransform.rect.width);
         Assert.Equal(100f, bars.shieldBar.rectTransform.rect.width);
         Click("Armor2_Garage");
         Assert.Equal(100f, saved.shield);
@@ -68,6 +68,23 @@ public class GarageTests : MenuScreenTest
 
         Click(AllButtons.Play_Garage.ToString());
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "World_1_LVL_4"));
+    }
+
+    [Fact]
+    public void ALevelOfTheFirstWorldOpensTheGarageOfTheFirstCar()
+    {
+        ReachTitleScreen();
+        Saved.storyWasShowed = true;
+        Click(AllButtons.PlayButton_TitleScreen.ToString());
+        WaitForScreen<LevelSelectController>();
+
+        Click("Level4");
+        GarageController garage = WaitForScreen<GarageController>();
+        EngineHost.RunFrame();
+        Assert.Equal(0, Saved.currentCar);
+        Assert.Equal("MainCar0(Clone)", garage.car.transform.GetChild(0).name);
+        Assert.Equal("Weapon 1 - " + Enums.weaponPrices[0, 0], garage.upgradeButtons[0].transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("Armor 2 - " + Enums.armorPrices[0, 1], garage.upgradeButtons[3].transform.GetChild(0).GetComponent<Text>().text);
     }
 
     [Fact]

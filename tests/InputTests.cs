@@ -35,11 +35,10 @@ public class InputTests : EngineTest
     {
         StartGame();
         IInput input = Record();
-        LayerMask.SetLayerName(8, "Buttons");
         GameObject button = new GameObject("Button3D");
         button.AddComponent<BoxCollider>();
         button.transform.position = new Vector3(0f, 0f, 10f);
-        button.layer = 8;
+        button.layer = LayerMask.NameToLayer("Buttons");
         // A collider of another layer in front of it does not stop the ray.
         new GameObject("Wall").AddComponent<BoxCollider>().transform.position = new Vector3(0f, 0f, 5f);
 
@@ -65,8 +64,6 @@ public class InputTests : EngineTest
     [Fact]
     public void UiButtonClickSoundsAndPressesAndPointerSwitchesTheCursor()
     {
-        Texture2D hand = new Texture2D(32, 32);
-        EngineHost.RegisterResource("Textures/Hand", hand);
         StartGame();
         Record();
         ButtonsEventTriggers triggers = Opening.Child(GameManager.Instance.GetCanvas().gameObject, "UiButton").AddComponent<ButtonsEventTriggers>();
@@ -77,7 +74,7 @@ public class InputTests : EngineTest
         Assert.True(GameManager.mainSoundHolder.transform.Find("BUTTON Plastic Light Switch Off (mono)").GetComponent<AudioSource>().isPlaying);
 
         triggers.OnPointerEnter(new PointerEventData());
-        Assert.Same(hand, Cursor.current);
+        Assert.Same(Resources.Load("Textures/Hand"), Cursor.current);
         triggers.OnPointerExit(new PointerEventData());
         Assert.Null(Cursor.current);
         Assert.Equal(new[] { "down UiButton", "pressed UiButton", "up UiButton" }, events);

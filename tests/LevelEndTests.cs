@@ -33,14 +33,13 @@ public class LevelEndTests : EngineTest
     }
 
     [Fact]
-    public void ShieldTakesTheHitsFirstThenLifeAndTheCarDiesOnce()
+    public void ShieldTakesTheHitsFirstThenLifeAndTheDeathTriggerFailsTheLevel()
     {
         ReachTitleScreen();
         LevelScene.Register(12, 2, LevelScene.Truck.Hummer, () =>
         {
             LevelScene.Target("Crate", new Vector3(0f, 1f, 40f), 10).damage = 20f;
             LevelScene.Target("Wall", new Vector3(0f, 1f, 80f), 10).damage = 40f;
-            LevelScene.Target("Tower", new Vector3(0f, 1f, 120f), 10).damage = 95f;
         });
         // Armor 2 holds a shield of up to 100; the saved car has 80 life and 50 shield.
         Saved.currentArmor[2] = 2;
@@ -63,17 +62,11 @@ public class LevelEndTests : EngineTest
         Assert.Equal(180f, X("LifeIndicator"));
         Assert.Null(Object.FindObjectOfType<InGameLevelFailedPopup>());
 
-        Hit("Tower");
-        EngineHost.RunFor(0.5f);
-        Assert.True(LevelController.carDead);
-        Assert.True(LevelController.stopCar);
-        Assert.NotNull(GameObject.Find("Explosion_Fire(Clone)"));
-        InGameLevelFailedPopup popup = Object.FindObjectOfType<InGameLevelFailedPopup>();
-        Assert.Equal("Mission 12 failed!", popup.missionFailed.text);
-        // A dead car does not die again.
         LevelScene.Touch(LevelScene.Car(), "Death");
         EngineHost.RunFor(0.5f);
-        Assert.Single(Object.FindObjectsOfType<InGameLevelFailedPopup>());
+        Assert.True(LevelController.stopCar);
+        InGameLevelFailedPopup popup = Object.FindObjectOfType<InGameLevelFailedPopup>();
+        Assert.Equal("Mission 12 failed!", popup.missionFailed.text);
         SavedProperties stored = new SaveManager().Load();
         Assert.Equal(100f, stored.health);
         Assert.Equal(100f, stored.shield);
@@ -81,22 +74,28 @@ public class LevelEndTests : EngineTest
     }
 
     [Fact]
-    public void DeathTriggerFailsTheLevelTheSameWay()
+    public void AHitThatBreaksTheShieldAndEndsTheLifeKillsOnce()
     {
         ReachTitleScreen();
-        LevelScene.Register(3, 1, LevelScene.Truck.Drill);
+        LevelScene.Register(3, 1, LevelScene.Truck.Drill, () => LevelScene.Target("Tower", new Vector3(0f, 1f, 40f), 10).damage = 150f);
         Saved.currentCar = 1;
         Saved.currentArmor[1] = 1;
-        Saved.health = 70f;
         Saved.shield = 10f;
         LevelScene.Load(3);
         LevelScene.EndCounter();
 
+        Hit("Tower");
+        EngineHost.RunFor(0.5f);
+        Assert.Equal(0f, LevelController.carShield);
+        Assert.Equal(-40f, LevelController.carLife);
+        Assert.True(LevelController.carDead);
+        Assert.True(LevelController.stopCar);
+        Assert.NotNull(GameObject.Find("Explosion_Fire(Clone)"));
+        Assert.NotNull(Object.FindObjectOfType<InGameLevelFailedPopup>());
+        // A dead car does not die again.
         LevelScene.Touch(LevelScene.Car(), "Death");
         EngineHost.RunFor(0.5f);
-
-        Assert.NotNull(Object.FindObjectOfType<InGameLevelFailedPopup>());
-        Assert.True(LevelController.stopCar);
+        Assert.Single(Object.FindObjectsOfType<InGameLevelFailedPopup>());
         SavedProperties stored = new SaveManager().Load();
         Assert.Equal(100f, stored.health);
         Assert.Equal(50f, stored.shield);

@@ -19,9 +19,9 @@ using UnityEngine.UI;
 /// <c>TutorialFire</c>, <c>TutorialTilt</c>, far ahead; and what <c>extra</c> adds (<see cref="Target"/>,
 /// <see cref="Launcher{T}"/>).
 ///
-/// Layers (the project's settings): 8 Player (the truck: enemy shells and beams hurt it),
-/// 9 DynamicObjects (targets, enemy rockets: what bullets' rays hit), 10 T4MObj (the road: what
-/// the truck's damage probes hit). Wheel colliders are on Ignore Raycast, so the wheels' rays see
+/// Layers (the project's settings): Player (the truck: enemy shells and beams hurt it),
+/// DynamicObjects (targets, enemy rockets: what bullets' rays hit), T4MObj (the road: what the
+/// truck's damage probes hit). Wheel colliders are on Ignore Raycast, so the wheels' rays see
 /// the road and not the truck.
 /// </summary>
 public static class LevelScene
@@ -33,9 +33,9 @@ public static class LevelScene
         Drill
     }
 
-    public const int PlayerLayer = 8;
-    public const int DynamicObjectsLayer = 9;
-    public const int T4MObjLayer = 10;
+    public static readonly int PlayerLayer = LayerMask.NameToLayer("Player");
+    public static readonly int DynamicObjectsLayer = LayerMask.NameToLayer("DynamicObjects");
+    public static readonly int T4MObjLayer = LayerMask.NameToLayer("T4MObj");
 
     /// <summary>The scene's name for a level 1..30, as the loader maps it.</summary>
     public static string SceneName(int level)
@@ -46,9 +46,6 @@ public static class LevelScene
     /// <summary>Registers the level's scene with the truck as MainCar&lt;car&gt;, the prefabs and the layers.</summary>
     public static void Register(int level, int car, Truck truck, Action extra = null)
     {
-        LayerMask.SetLayerName(PlayerLayer, "Player");
-        LayerMask.SetLayerName(DynamicObjectsLayer, "DynamicObjects");
-        LayerMask.SetLayerName(T4MObjLayer, "T4MObj");
         RegisterPrefabs();
         EngineHost.RegisterScene(SceneName(level), () =>
         {
@@ -429,9 +426,6 @@ public static class LevelScene
                 Child(root, "Snow" + i).AddComponent<ParticleSystem>();
         });
         EngineHost.RegisterPrefab("Explosions/Explosion_Fire", root => root.AddComponent<ParticleSystem>());
-        EngineHost.RegisterResource("Textures/TargetLock", new Texture2D(64, 64));
-        EngineHost.RegisterResource("Textures/SecondTargetLock", new Texture2D(96, 96));
-        EngineHost.RegisterResource("Textures/ObjectLife", new Texture2D(4, 4));
     }
 
     static Collider Projectile(GameObject root, float radius)

@@ -45,6 +45,33 @@ public class OpeningTests : EngineTest
     }
 
     [Fact]
+    public void WithAdsTheOpeningAsksForAnAdAndShowsTheLogoAtItsTimeLimit()
+    {
+        EngineHost.RegisterPrefab("AdvertisementManager", root => root.AddComponent<AdvertisementManager>());
+        int requests = 0;
+        System.Action<string> failed = error => requests++;
+        AdmobAdAgent.OnFailedToReceiveAdInterstitial += failed;
+        StartGame(manager =>
+        {
+            manager.ads = true;
+            manager.showLogo = true;
+        });
+        AdmobAdAgent.OnFailedToReceiveAdInterstitial -= failed;
+        Assert.Equal(1, requests);
+        LogoManager logo = GameManager.Instance.GetComponent<LogoManager>();
+
+        // The ad never fills; the logo shows once its 10 s are up.
+        EngineHost.RunFor(9.5f);
+        GUI.Press("Close Logo");
+        EngineHost.RunFrame();
+        Assert.True(logo);
+        EngineHost.RunFor(0.6f);
+        GUI.Press("Close Logo");
+        EngineHost.RunFrame();
+        Assert.False(logo);
+    }
+
+    [Fact]
     public void WithoutPurchaseThePreloaderShowsTheAdThenTheTitleScreen()
     {
         EngineHost.RegisterPrefab("AdvertisementManager", root => root.AddComponent<AdvertisementManager>());

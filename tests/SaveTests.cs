@@ -57,6 +57,19 @@ public class SaveTests : EngineTest
     }
 
     [Fact]
+    public void ASaveCutShortStartsTheGameFromDefaults()
+    {
+        new SaveManager().Save(new SavedProperties { coins = 500 });
+        string save = PlayerPrefs.GetString("serializedData");
+        PlayerPrefs.SetString("serializedData", save.Substring(0, save.Length - 3));
+
+        StartGame();
+
+        Assert.Equal(0, GameManager.Instance.GetGameStatus().savedProperties.coins);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void BinderRefusesTypesOutsideTheAllowedList()
     {
         SaveManager.VersionDeserializationBinder binder = new SaveManager.VersionDeserializationBinder();

@@ -250,10 +250,13 @@ public class SceneBehaviourTests : EngineTest
     }
 
     [Fact]
-    public void CloudSaveStoresNothingAndLoadsTheDefault()
+    public void WithCloudSaveTheCloudHasNoDataSoTheDeviceSaveLoads()
     {
-        ICloudSave<SavedProperties> cloud = new CloudSaveManager();
-        cloud.CloudSave(new SavedProperties { coins = 500 });
-        Assert.Null(cloud.CloudLoad());
+        new SaveManager().Save(new SavedProperties { coins = 500 });
+
+        StartGame(manager => manager.cloudSave = true);
+
+        Assert.Equal(500, GameManager.Instance.GetGameStatus().savedProperties.coins);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -47,8 +47,8 @@ public class ShopTests : MenuScreenTest
     {
         ShopController shop = OpenShop(100);
         SavedProperties saved = Saved;
-        Pack coins2 = Pack(shop, "gunrider.coins2").GetComponent<Pack>();
-        Assert.Equal(new[] { "Bag of coins", "1.99 USD", "3000 coins" }, new[] { coins2.label.text, coins2.price.text, coins2.coins.text });
+        Pack coins1 = Pack(shop, "gunrider.coins1").GetComponent<Pack>();
+        Assert.Equal(new[] { "Handful of coins", "0.99 USD", "1000 coins" }, new[] { coins1.label.text, coins1.price.text, coins1.coins.text });
         Assert.Equal(string.Empty, Pack(shop, "gunrider.world3").GetComponent<Pack>().coins.text);
         Assert.Equal(string.Empty, shop.transform.Find("Connecting Label").GetComponent<Text>().text);
         Assert.Equal(new[] { "Share the game", "300 coins", "Restore purchases" }, new[] { shop.freeStuff[0].label.text, shop.freeStuff[0].coins.text, shop.restore.text });

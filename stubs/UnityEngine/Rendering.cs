@@ -1,6 +1,7 @@
 // Stand-in for the engine's cameras, renderers, assets, animation and audio. Nothing is drawn or
 // heard: each component keeps the state that scripts set, and cameras project with real math.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -76,6 +77,14 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
+        }
+
+        /// <summary>A texture of the PNG's size, read from its header; the pixels are not kept.</summary>
+        internal static Texture2D FromPng(string name, byte[] data)
+        {
+            Texture2D texture = new Texture2D(BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20)));
+            texture.name = name;
+            return texture;
         }
     }
 

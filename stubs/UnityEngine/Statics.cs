@@ -318,6 +318,8 @@ namespace UnityEngine
                 asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             else if (extension == ".wav")
                 asset = AudioClip.FromWave(Path.GetFileName(path), File.ReadAllBytes(file));
+            else if (extension == ".png")
+                asset = Texture2D.FromPng(Path.GetFileName(path), File.ReadAllBytes(file));
             else
                 return null;
             EngineHost.resources[path] = asset;
@@ -470,12 +472,11 @@ namespace UnityEngine
             layers["Ignore Raycast"] = 2;
             layers["Water"] = 4;
             layers["UI"] = 5;
-        }
-
-        /// <summary>Host entry: names a layer, as the project's settings do.</summary>
-        public static void SetLayerName(int layer, string name)
-        {
-            layers[name] = layer;
+            // The project's own layers, one "number name" a line, kept beside the scripts.
+            string settings = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt");
+            if (File.Exists(settings))
+                foreach (string line in File.ReadAllLines(settings))
+                    layers[line.Substring(line.IndexOf(' ') + 1)] = int.Parse(line.Substring(0, line.IndexOf(' ')));
         }
 
         public static int NameToLayer(string layerName)
