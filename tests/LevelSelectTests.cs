@@ -69,8 +69,6 @@ public class LevelSelectTests : MenuScreenTest
             saved.starsOnEachLevel[i] = 3;
         saved.starsOnEachLevel[9] = 2;
         saved.levelsDone = 10;
-        // The store keeps purchases made by earlier tests; the save agrees with it.
-        saved.world3Unlocked = Unibiller.GetPurchaseCount("gunrider.world3") > 0;
         LevelSelectController screen = Load<LevelSelectController>(SceneNames.LevelSelect);
         Assert.False(Level(screen, 1, 0).interactable);
 

@@ -13,6 +13,7 @@ public abstract class MenuScreenTest : EngineTest
 
     protected MenuScreenTest()
     {
+        Unibiller.ClearPurchasesForTest();
         EngineHost.RegisterScene(SceneNames.LevelSelect.ToString(), LayOutLevelSelect);
         EngineHost.RegisterScene(SceneNames.Garage.ToString(), LayOutGarage);
         EngineHost.RegisterScene(SceneNames.Shop.ToString(), LayOutShop);

@@ -49,11 +49,16 @@ public class MenuTests : EngineTest
     [Fact]
     public void PlayShowsTheStoryOnlyTheFirstTime()
     {
+        Application.systemLanguage = SystemLanguage.German;
         ReachTitleScreen();
         RegisterScenes();
         Click(AllButtons.PlayButton_TitleScreen.ToString());
         Assert.True(new SaveManager().Load().storyWasShowed);
-        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Story"));
+        StoryController story = WaitForScreen<StoryController>();
+        Assert.Equal("Weiter", story.continueLabel.text);
+        Assert.StartsWith("Fahre deinen bewaffneten Truck", story.storyLabel.text);
+        Click(AllButtons.ContinueButton_StoryScreen.ToString());
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "LevelSelect"));
 
         // A new process reading the same progress.
         EngineHost.Reset();
@@ -184,22 +189,6 @@ public class MenuTests : EngineTest
         EngineHost.RunFor(0.5f);
         Click(AllButtons.Yes_ExitPopup.ToString());
         Assert.True(Application.QuitRequested);
-    }
-
-    [Fact]
-    public void StoryLabelsComeFromTheTextTableAndContinueLoadsLevelSelect()
-    {
-        Application.systemLanguage = SystemLanguage.German;
-        ReachTitleScreen();
-        RegisterScenes();
-
-        Click(AllButtons.PlayButton_TitleScreen.ToString());
-        StoryController story = WaitForScreen<StoryController>();
-        Assert.Equal("Weiter", story.continueLabel.text);
-        Assert.StartsWith("Fahre deinen bewaffneten Truck", story.storyLabel.text);
-
-        Click(AllButtons.ContinueButton_StoryScreen.ToString());
-        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "LevelSelect"));
     }
 
     static void RegisterScenes()

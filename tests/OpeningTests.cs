@@ -108,9 +108,13 @@ public class OpeningTests : EngineTest
         });
         StartGame();
         Application.LoadLevel("Resize");
-        EngineHost.RunFor(6.5f);
+        EngineHost.RunFor(6.9f);
         Assert.Equal("Resize", Application.loadedLevelName);
+        Assert.Null(GameObject.Find("LoadingPrefab(Clone)"));
 
+        // At 7 s the loader starts its transition to the title screen.
+        EngineHost.RunFor(0.2f);
+        Assert.NotNull(GameObject.Find("LoadingPrefab(Clone)"));
         WaitForScreen<TitleScreenController>();
     }
 }

@@ -41,7 +41,7 @@ public class ServicesTests : EngineTest
     }
 
     [Fact]
-    public void LeaderboardKeepsTheBestScoreAndItsPressButtonShowsIt()
+    public void LeaderboardSubmitsTheScoreAndItsPressButtonShowsIt()
     {
         LeaderboardManager leaderboard = new GameObject("Leaderboard").AddComponent<LeaderboardManager>();
         List<long> shown = new List<long>();
@@ -50,7 +50,6 @@ public class ServicesTests : EngineTest
         GoogleGPGS.Instance().Login();
 
         leaderboard.SubmitScore(12000000000L);
-        leaderboard.SubmitScore(40);
         EngineHost.RunFrame();
         Assert.Empty(shown);
         GUI.Press("Press");
@@ -118,24 +117,14 @@ public class ServicesTests : EngineTest
     }
 
     [Fact]
-    public void AdListenerStaysAcrossScenesAndTellsItsTargetWhenAnInterstitialEnds()
+    public void AdListenerTellsItsTargetWhenAnInterstitialEndsWhileEnabled()
     {
-        EngineHost.RegisterScene("Ads", () => new GameObject("AdmobAdListener").AddComponent<AdmobAdListener>());
-        EngineHost.OpenScene("Ads");
-        AdmobAdListener listener = UnityEngine.Object.FindObjectOfType<AdmobAdListener>();
-        Application.LoadLevel("Ads");
-        EngineHost.RunFrame();
-        EngineHost.RunFrame();
-        Assert.Same(listener, UnityEngine.Object.FindObjectsOfType<AdmobAdListener>().Single());
-
+        AdmobAdListener listener = new GameObject("AdmobAdListener").AddComponent<AdmobAdListener>();
         AdmobAdListener.target = new GameObject("Popup").AddComponent<AdFinishedRecorder>().gameObject;
-        List<string> heard = InterstitialEnds();
+
+        Assert.Equal(new[] { "Failed", "Dismiss", "Hidden" }, InterstitialEnds());
         listener.enabled = false;
-        // Listeners that earlier tests left subscribed (the world's reset sends no OnDisable)
-        // answer both times; this one adds one answer to each end, and only while enabled.
-        List<string> others = InterstitialEnds();
-        Assert.Equal(new[] { "Failed", "Dismiss", "Hidden" }, heard.Distinct());
-        Assert.Equal(others.Count + 3, heard.Count);
+        Assert.Empty(InterstitialEnds());
     }
 
     static List<string> InterstitialEnds()

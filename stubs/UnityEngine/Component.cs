@@ -44,19 +44,9 @@ namespace UnityEngine
             return owner.CompareTag(otherTag);
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -64,29 +54,9 @@ namespace UnityEngine
             return owner.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             owner.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
         }
 
         internal override void DestroyNow()
@@ -103,8 +73,6 @@ namespace UnityEngine
         public Collider collider { get { return owner.collider; } }
         public Renderer renderer { get { return owner.renderer; } }
         public AudioSource audio { get { return owner.audio; } }
-        public Animation animation { get { return owner.animation; } }
-        public Camera camera { get { return owner.camera; } }
         public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
     }
 
@@ -149,11 +117,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             EngineHost.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvoke(this, null);
         }
 
         public void CancelInvoke(string methodName)

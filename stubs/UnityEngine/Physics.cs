@@ -74,16 +74,12 @@ namespace UnityEngine
 
     public enum RigidbodyInterpolation
     {
-        None,
-        Interpolate,
-        Extrapolate
+        Interpolate = 1
     }
 
     public enum CollisionDetectionMode
     {
-        Discrete,
-        Continuous,
-        ContinuousDynamic
+        Continuous = 1
     }
 
     public class Rigidbody : Component
@@ -103,11 +99,6 @@ namespace UnityEngine
         {
             if (!isKinematic)
                 velocity = velocity + force * (Time.fixedDeltaTime / mass);
-        }
-
-        public void AddForce(float x, float y, float z)
-        {
-            AddForce(new Vector3(x, y, z));
         }
 
         public void AddTorque(Vector3 torque)
@@ -140,8 +131,6 @@ namespace UnityEngine
         public Vector3 normal;
         public float distance;
         public Collider collider;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct ContactPoint
@@ -163,7 +152,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -194,11 +182,6 @@ namespace UnityEngine
                 }
             }
             return found;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)

@@ -61,10 +61,6 @@ namespace UnityEngine
         }
     }
 
-    public class Light : Behaviour
-    {
-    }
-
     public class Texture : Object
     {
         public int width;
@@ -73,7 +69,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
+        internal Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
@@ -152,17 +148,13 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class LineRenderer : Renderer
     {
-        // A new line has two points, as in the engine.
-        readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-
+        /// <summary>Nothing is drawn, so the points are not kept.</summary>
         public void SetPosition(int index, Vector3 position)
         {
-            positions[index] = position;
         }
     }
 
@@ -171,29 +163,12 @@ namespace UnityEngine
         public string text = string.Empty;
         public float characterSize = 1f;
         public Font font;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
     {
         public float emissionRate = 10f;
         public Color startColor = Color.white;
-        [NonSerialized] bool playing = true;
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
-        public void Play()
-        {
-            playing = true;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-        }
     }
 
     public class ParticleEmitter : Component
@@ -260,6 +235,7 @@ namespace UnityEngine
     {
         [NonSerialized] string state;
 
+        /// <summary>Host entry: an animation reaches the named state, as its clip would.</summary>
         public void Play(string stateName)
         {
             state = stateName.StartsWith("Base Layer.") ? stateName.Substring("Base Layer.".Length) : stateName;
@@ -334,10 +310,6 @@ namespace UnityEngine
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
         {
         }
     }

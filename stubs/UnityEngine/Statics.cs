@@ -41,7 +41,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space,
         UpArrow,
@@ -56,9 +55,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
@@ -161,8 +158,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         LinuxPlayer,
-        WindowsPlayer,
-        OSXPlayer,
         Android,
         IPhonePlayer
     }
@@ -262,19 +257,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The device's activity indicator; this stand-in has no device, so it only keeps whether it shows.</summary>
+    /// <summary>The device's activity indicator; this stand-in has no device, so nothing shows.</summary>
     public static class Handheld
     {
-        public static bool activityIndicatorShown;
-
         public static void StartActivityIndicator()
         {
-            activityIndicatorShown = true;
         }
 
         public static void StopActivityIndicator()
         {
-            activityIndicatorShown = false;
         }
     }
 
@@ -488,8 +479,7 @@ namespace UnityEngine
 
     public enum CursorMode
     {
-        Auto,
-        ForceSoftware
+        Auto
     }
 
     public static class Cursor

@@ -217,21 +217,6 @@ namespace UnityEngine
                 rotation = turn * rotation;
         }
 
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(float x, float y, float z, Space relativeTo)
-        {
-            Rotate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             Quaternion turn = Quaternion.AngleAxis(angle, axis);
@@ -241,19 +226,9 @@ namespace UnityEngine
                 rotation = turn * rotation;
         }
 
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
         }
 
         public void Translate(float x, float y, float z, Space relativeTo)
@@ -271,11 +246,6 @@ namespace UnityEngine
             LookAt(target.position, worldUp);
         }
 
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 direction = worldPosition - position;
@@ -288,8 +258,7 @@ namespace UnityEngine
     {
         public enum Axis
         {
-            Horizontal,
-            Vertical
+            Horizontal
         }
 
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
@@ -387,10 +356,7 @@ namespace UnityEngine
         {
             Rect p = ParentRect;
             Vector2 delta = sizeDelta;
-            if (axis == Axis.Horizontal)
-                delta.x = newSize - p.width * (anchorMax.x - anchorMin.x);
-            else
-                delta.y = newSize - p.height * (anchorMax.y - anchorMin.y);
+            delta.x = newSize - p.width * (anchorMax.x - anchorMin.x);
             sizeDelta = delta;
         }
     }

@@ -77,6 +77,7 @@ namespace UnityEngine
                 listeners.Clear();
             }
 
+            /// <summary>Host entry: the event fires, as a click on the button does.</summary>
             public void Invoke()
             {
                 foreach (UnityAction call in listeners.ToArray())

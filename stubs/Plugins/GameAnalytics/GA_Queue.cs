@@ -9,23 +9,19 @@ using System.Collections.Generic;
 public static class GA_Queue
 {
     /// <summary>
-    /// One queued event: its fields (keys from GA_ServerFieldTypes.Fields), its category, and the
-    /// caller's stack flag.
+    /// One queued event: its fields (keys from GA_ServerFieldTypes.Fields) and its category.
     /// </summary>
     public class Item
     {
-        internal Item(Hashtable parameters, GA_Submit.CategoryType type, bool stack)
+        internal Item(Hashtable parameters, GA_Submit.CategoryType type)
         {
             Parameters = parameters;
             Type = type;
-            Stack = stack;
         }
 
         public Hashtable Parameters { get; private set; }
 
         public GA_Submit.CategoryType Type { get; private set; }
-
-        public bool Stack { get; private set; }
     }
 
     private static readonly List<Item> items = new List<Item>();
@@ -40,6 +36,6 @@ public static class GA_Queue
 
     public static void AddItem(Hashtable parameters, GA_Submit.CategoryType type, bool stack)
     {
-        items.Add(new Item(parameters, type, stack));
+        items.Add(new Item(parameters, type));
     }
 }

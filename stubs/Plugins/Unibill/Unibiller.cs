@@ -144,6 +144,14 @@ public static class Unibiller
         }
     }
 
+    /// <summary>
+    /// For tests only: forgets every completed purchase, as for a store account that never paid.
+    /// </summary>
+    public static void ClearPurchasesForTest()
+    {
+        purchaseCounts.Clear();
+    }
+
     private static PurchasableItem Find(string productId)
     {
         return Array.Find(allItems, item => item.Id == productId);

@@ -19,7 +19,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear,
         easeInCubic,
         easeOutCubic,
         easeInExpo,
