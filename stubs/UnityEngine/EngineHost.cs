@@ -416,7 +416,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
-            invokes.RemoveAll(i => i.target == (Object)target && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == (Object)target && i.method == method);
         }
 
         static void RunInvokes()
