@@ -208,8 +208,8 @@ public class AssetsLoaderManager : MonoBehaviour, ILoader
 		// Cleared before use so a later scene load does not create the screen again.
 		if(loadInterface) {
 			loadInterface = false;
+			// BeginLoadingInterfaceProcess hooks its own completion handler when it continues.
 			BeginLoadingInterfaceProcess();
-			loadingAnimation.onNegativeTransitionDone += new NegativeTransitionDone(LoadingLevelComplete);
 		} else {
 			loadingAnimation.ContinueInterfaceTransition();
 			loadingAnimation.onNegativeTransitionDone += new NegativeTransitionDone(LoadingLevelComplete);

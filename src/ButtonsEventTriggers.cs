@@ -35,18 +35,19 @@ public class ButtonsEventTriggers : MonoBehaviour, IPointerEnterHandler, IPointe
 	
 	
 	/// <summary>
-	/// Pointer events can arrive before the input manager is found, in which case inputManager is
-	/// still null.
+	/// Pointer events can arrive before the input manager is found; the cursor still changes then.
 	/// </summary>
 	public void OnPointerEnter(PointerEventData data)
 	{
-		inputManager.TriggerButtonPressedEvent(gameObject);
+		if(inputManager != null)
+			inputManager.TriggerButtonPressedEvent(gameObject);
 		GameManager.Instance.GetCursorManager().SetHoverCursor();
 	}
 	
 	public void OnPointerExit(PointerEventData data)
 	{
-		inputManager.TriggerButtonUpEvent(gameObject);
+		if(inputManager != null)
+			inputManager.TriggerButtonUpEvent(gameObject);
 		GameManager.Instance.GetCursorManager().SetDefaultCursor();
 	}
 	

@@ -18,8 +18,8 @@ public class CameraManager : MonoBehaviour
 	
 	public static Camera GetSceneCamera() 
 	{
-		// Caches the first camera found. A destroyed camera compares equal to null, so the lookup
-		// runs again after a scene change.
+		// Caches the first camera found that is not the GUI camera. A destroyed camera compares
+		// equal to null, so the lookup runs again after a scene change.
 		if (sceneCamera == null)
 		{
 			int numCamerasInScene = Camera.allCameras.Length;
@@ -31,9 +31,8 @@ public class CameraManager : MonoBehaviour
 			
 			foreach (Camera camera in Camera.allCameras)
 			{
-				Debug.Log(camera != loadingCanvas);
-				Debug.Break();
-				if (camera != loadingCanvas) {
+				Debug.Log(camera.gameObject != guiCamera);
+				if (camera.gameObject != guiCamera) {
 					sceneCamera = camera;
 					break;
 				}

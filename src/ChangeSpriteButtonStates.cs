@@ -29,6 +29,15 @@ public class ChangeSpriteButtonStates : MonoBehaviour
 		inputInterface.onButtonHover -= ButtonPressed;
 	}
 
+	/// <summary>
+	/// Subscribes again when the button is shown again; the first time, Start subscribes.
+	/// </summary>
+	private void OnEnable()
+	{
+		if(inputInterface != null)
+			inputInterface.onButtonHover += ButtonPressed;
+	}
+
 	private void ButtonPressed(GameObject button)
 	{
 		// Matches by object name, so buttons that share a name all react to each other's hover.

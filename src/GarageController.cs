@@ -30,7 +30,7 @@ public class GarageController: GenericInterfaceController {
         FindObjectOfType<GarageBars>().UpdateBars();
         // Uses lifetime coins, meaning current coins plus coins already spent, so spending does
         // not lower the total.
-        if (savedProperties.coins + savedProperties.totalCoinsSpend > 14000) {
+        if (savedProperties.coins + savedProperties.totalCoinsSpend >= 50000) {
             GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Earn50000Coins);
         }
 

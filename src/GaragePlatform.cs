@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Touch drag spins the garage platform; when nothing is held it eases back into a slow automatic
-/// turn.
+/// Touch or mouse drag spins the garage platform; when nothing is held it eases back into a slow
+/// automatic turn.
 /// </summary>
 public class GaragePlatform : MonoBehaviour {
     private Vector3 newRot;
@@ -15,7 +15,10 @@ public class GaragePlatform : MonoBehaviour {
         if (freeze) {
             return;
         }
-        if (Input.GetMouseButton(0)) {
+        if (Input.GetMouseButton(0) && Input.touchCount == 0) {
+            // A mouse drags by its movement since the last frame.
+            newRot = new Vector3(0, -(Input.mousePosition.x - posClicked.x) * .05f);
+        } else if (Input.GetMouseButton(0)) {
             // GetMouseButton(0) also becomes true from touch, so touch 0 is read here.
             if (Input.GetTouch(0).phase == TouchPhase.Moved) {
                 newRot = new Vector3(0, -Input.GetTouch(0).deltaPosition.x * .05f);
@@ -30,5 +33,6 @@ public class GaragePlatform : MonoBehaviour {
             newRot.y += Time.deltaTime / 2;
         }
         transform.Rotate(newRot);
+        posClicked = Input.mousePosition;
     }
 }

@@ -31,7 +31,7 @@ public abstract class GenericInterfaceController : Interactable
         inputManager = GameManager.Instance.GetInputManager();  
         loader = GameManager.Instance.GetAssetLoader();
         gameStatus = GameManager.Instance.GetGameStatus();
-        savedProperties = gameStatus.savedProperties;
+        savedProperties = gameStatus != null ? gameStatus.savedProperties : null;
         co = GameManager.Instance.GetTextmanager();
 
         while (inputManager == null)

@@ -28,7 +28,7 @@ public abstract class GenericPopup : Interactable {
     {
         tween = GameManager.Instance.GetTweenAnimationManager();
         gameStatus = GameManager.Instance.GetGameStatus();
-        savedProperties = gameStatus.savedProperties;
+        savedProperties = gameStatus != null ? gameStatus.savedProperties : null;
         textManager = GameManager.Instance.GetTextmanager();
         rectTransform = transform as RectTransform;
         canvas = GameManager.Instance.GetCanvas().transform as RectTransform;
@@ -186,7 +186,7 @@ public abstract class GenericPopup : Interactable {
 
             GameObject innerPannel = transform.GetChild(1).gameObject;
 
-            tween.MakeTween(MoveTween.MoveTo, innerPannel, 1, canvas.rect.height, 0, timeForTween, iTween.EaseType.easeInCubic, true, "DestroyPopup", this.gameObject); 
+            tween.MakeTween(MoveTween.MoveTo, innerPannel, 0, canvas.rect.height, 0, timeForTween, iTween.EaseType.easeInCubic, true, "DestroyPopup", this.gameObject); 
         }
     }
 

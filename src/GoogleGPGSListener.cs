@@ -19,11 +19,12 @@ public class GoogleGPGSListener : MonoBehaviour
 	void Awake()
 	{
 		// A second copy stops here, before the debug mode is read and before GoogleGPGS.Instance()
-		// is called, so that setup runs at most once per session. Returning from Awake does not
-		// stop Unity from calling OnEnable and OnDisable on this component later.
+		// is called, so that setup runs at most once per session. It is disabled, so OnEnable
+		// never subscribes it to the agent's events.
 		if ( _instanceFound )
 		{
 			Debug.Log( "GoogleGPGSListener already initialized" );
+			enabled = false;
 			return;
 		}
 		

@@ -19,6 +19,7 @@ public static class MD5Wrapper {
 
         // hash bytes
         byte[] hashBytes = md5.ComputeHash(bytes);
+        md5.Clear();
 
         // Convert the hash bytes to a string (base 16)
         string hashString = "";

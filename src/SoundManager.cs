@@ -30,12 +30,13 @@ public class SoundManager : MonoBehaviour, ISound
     }
 
     /// <summary>
-    /// Plays the effect only while sound is on. A looping effect keeps playing; any other is
-    /// removed when its clip ends.
+    /// Plays the effect only while sound is on, which is unknown until the game status exists. A
+    /// looping effect keeps playing; any other is removed when its clip ends.
     /// </summary>
     public void AddFxSound(GameObject holder, string soundName, bool loop)
     {
-        if (!GameManager.Instance.GetGameStatus().savedProperties.soundOn)
+        GameStatus gameStatus = GameManager.Instance.GetGameStatus();
+        if (gameStatus == null || !gameStatus.savedProperties.soundOn)
             return;
         AudioClip clip = LoadClip(soundName);
         if (clip == null)

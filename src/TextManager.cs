@@ -183,7 +183,7 @@ public class TextManager : IMultilanguage
 
         for (int i = 0; i < words.Length; i++)
         {
-            lineText += words[i];
+            lineText += words[i] + " ";
             mesh.text = lineText;
 
             //getting accurate bounds
@@ -267,7 +267,7 @@ public class TextManager : IMultilanguage
 
                 for (int i = 0; i < words.Length; i++)
                 {
-                    lineText += words[i];
+                    lineText += words[i] + " ";
                     mesh.text = lineText;
 
                     //getting accurate bounds
@@ -378,7 +378,7 @@ public class TextManager : IMultilanguage
 
                 for (int i = 0; i < words.Length; i++)
                 {
-                    lineText += words[i];
+                    lineText += words[i] + " ";
                     mesh.text = lineText;
 
                     //getting accurate bounds
@@ -408,7 +408,8 @@ public class TextManager : IMultilanguage
         //fit text in collider
         if (mesh.gameObject.collider)
         {
-            while (mesh.renderer.bounds.size.x > mesh.gameObject.collider.bounds.size.x)
+            // Stops at the smallest step above zero when the text cannot fit at any size.
+            while (mesh.characterSize > .001f && mesh.renderer.bounds.size.x > mesh.gameObject.collider.bounds.size.x)
             {
                 mesh.characterSize -= .001f;
             }
@@ -515,7 +516,7 @@ public class TextManager : IMultilanguage
 
                 for (int i = 0; i < words.Length; i++)
                 {
-                    lineText += words[i];
+                    lineText += words[i] + " ";
 
                     mesh.text = lineText;
 
@@ -546,7 +547,8 @@ public class TextManager : IMultilanguage
         //fit text in collider
         if (mesh.gameObject.collider)
         {
-            while (mesh.renderer.bounds.size.x > mesh.gameObject.collider.bounds.size.x)
+            // Stops at the smallest step above zero when the text cannot fit at any size.
+            while (mesh.characterSize > .001f && mesh.renderer.bounds.size.x > mesh.gameObject.collider.bounds.size.x)
             {
                 mesh.characterSize -= .001f;
             }

@@ -19,7 +19,7 @@ public class GarageTests : MenuScreenTest
         List<string> achievements = SignInForAchievements();
         SavedProperties saved = Saved;
         saved.coins = 8000;
-        saved.totalCoinsSpend = 9000;
+        saved.totalCoinsSpend = 42000;
         saved.currentLevel = 4;
         saved.currentArmor = new[] { 2, 2, 0 };
         saved.currentWeapon = new[] { 2, 2, 0 };
@@ -42,7 +42,7 @@ public class GarageTests : MenuScreenTest
 
         Click("Weapon1_Garage");
         Assert.Equal(8000 - Enums.weaponPrices[car, 0], saved.coins);
-        Assert.Equal(9000 + Enums.weaponPrices[car, 0], saved.totalCoinsSpend);
+        Assert.Equal(42000 + Enums.weaponPrices[car, 0], saved.totalCoinsSpend);
         Assert.Equal(1, saved.currentWeapon[car]);
         Assert.Same(owned, buttons[0].GetComponent<Button>().image.sprite);
         Assert.False(buttons[0].GetComponent<Button>().interactable);

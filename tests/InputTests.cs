@@ -103,5 +103,12 @@ public class InputTests : EngineTest
         EngineHost.RunFrame();
         Assert.Same(states.normalTexture, background.sprite);
         Assert.Equal(Vector3.one, button.transform.localScale);
+
+        // Hidden and shown again, it still hears the hover.
+        button.SetActive(false);
+        button.SetActive(true);
+        GameManager.Instance.GetInputManager().TriggerButtonHoverEvent(button);
+        EngineHost.RunFrame();
+        Assert.Same(states.hoverTexture, background.sprite);
     }
 }

@@ -67,6 +67,7 @@ public class SceneBehaviourTests : EngineTest
             GameObject sceneCanvas = Opening.NewCanvas();
             sceneCanvas.name = "MenuCanvas";
             sceneCanvas.AddComponent<CanvasManager>();
+            new GameObject("Main Camera").AddComponent<Camera>();
         });
         Application.LoadLevel("Menu");
         EngineHost.RunFrame();
@@ -74,6 +75,8 @@ public class SceneBehaviourTests : EngineTest
         Canvas canvas = GameObject.Find("MenuCanvas").GetComponent<Canvas>();
         Assert.Same(canvas, GameManager.Instance.GetCanvas());
         Assert.Same(CameraManager.guiCamera.GetComponent<Camera>(), canvas.worldCamera);
+        // The hub's GUI camera comes first, but the scene's camera is the scene camera.
+        Assert.Same(GameObject.Find("Main Camera").GetComponent<Camera>(), CameraManager.GetSceneCamera());
         Screen.width = 1920;
         Screen.height = 1080;
         Assert.Equal(16f / 9f, CameraManager.GetAspectRatio(), 5);
@@ -225,6 +228,14 @@ public class SceneBehaviourTests : EngineTest
         EngineHost.RunFrame(0.1f);
         GaragePlatform.freeze = false;
         Assert.Equal(355.05f, platform.eulerAngles.y, 3);
+
+        // Without a touch, a mouse drags it by its movement.
+        Input.SetTouches();
+        EngineHost.RunFrame(0.1f);
+        Input.mousePosition = new Vector3(100f, 0f, 0f);
+        EngineHost.RunFrame(0.1f);
+        Assert.Equal(350.05f, platform.eulerAngles.y, 3);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -252,11 +263,12 @@ public class SceneBehaviourTests : EngineTest
     [Fact]
     public void WithCloudSaveTheCloudHasNoDataSoTheDeviceSaveLoads()
     {
-        new SaveManager().Save(new SavedProperties { coins = 500 });
+        new SaveManager().Save(new SavedProperties { coins = 500, lang = SuportedLanguages.DE });
 
         StartGame(manager => manager.cloudSave = true);
 
         Assert.Equal(500, GameManager.Instance.GetGameStatus().savedProperties.coins);
+        Assert.Equal("Ja", GameManager.Instance.GetTextmanager().GetText("yes"));
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -32,8 +32,21 @@ public class ServicesTests : EngineTest
         achievements.SumbitAchievement(AchievementName.Refill3Times);
         Assert.Equal(new[] { "ACHIEVEMENT_ID_20" }, unlocked);
 
-        // The next sign-in loads it back as unlocked: it is complete and not sent again.
-        GoogleGPGS.Instance().Login();
+        // The next sign-in loads it back as unlocked: it is complete and not sent again. A copy of
+        // the listener that comes with a scene loaded again does not hear it a second time.
+        new GameObject("GoogleGPGSListener").AddComponent<GoogleGPGSListener>();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            GoogleGPGS.Instance().Login();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal(2, log.ToString().Split("OnUserLoggedIn() Fired").Length);
         achievements.SumbitAchievement(AchievementName.Refill3Times);
         GoogleGPGSAgent.OnAchievementUnlocked -= record;
         listener.enabled = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -44,5 +45,25 @@ public class TextTests : EngineTest
 
         texts.ReadXML("NoSuchTable");
         Assert.Throws<NullReferenceException>(() => texts.GetText("ok"));
+    }
+
+    [Fact]
+    public void AMeshWiderThanItsColliderAtAnySizeStopsShrinkingAboveZero()
+    {
+        TextManager texts = new TextManager();
+        texts.ReadXML("GameTextXML");
+        texts.SetCurrentLanguage(SuportedLanguages.EN);
+        Font font = new Font();
+        GameObject label = new GameObject("Label");
+        TextMesh mesh = label.AddComponent<TextMesh>();
+        // Nothing here measures the text, so the mesh stays wider than its collider at any size.
+        label.AddComponent<MeshRenderer>().localSize = new Vector3(4f, 1f, 1f);
+        label.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 1f);
+
+        Assert.True(Task.Run(() => texts.GetTextWithFormatedMesh("yes", mesh, new[] { font, font }, 1f)).Wait(10000));
+        Assert.InRange(mesh.characterSize, float.Epsilon, 0.001f);
+        Assert.Equal("Yes", mesh.text);
+        Assert.True(Task.Run(() => texts.GetTextWithFormatedMeshLanguageChecker("yes", mesh, font, 1f)).Wait(10000));
+        Assert.InRange(mesh.characterSize, float.Epsilon, 0.001f);
     }
 }

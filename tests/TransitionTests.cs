@@ -38,9 +38,23 @@ public class TransitionTests : EngineTest
     }
 
     [Fact]
-    public void PopupTakesTheClicksAndClosingHandsThemBack()
+    public void AScreenLoadedWithANewSceneIsReportedOnce()
     {
         TitleScreenController title = ReachTitleScreen();
+        EngineHost.RegisterScene(SceneNames.LevelSelect.ToString(), () => Opening.NewCanvas());
+        EngineHost.RegisterPrefab("Screens/TitleScreen", root => root.AddComponent<CanvasGroup>());
+        List<ScreenNames> loaded = new List<ScreenNames>();
+        GameManager.Instance.GetAssetLoader().onInterfaceWasLoaded += loaded.Add;
+
+        title.LoadInterfaceInNewScene(SceneNames.LevelSelect, ScreenNames.TitleScreen, true, LoadingDirection.TopToBottom, LoadingGraphics.LoadingPrefab.ToString());
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "LevelSelect" && !GameObject.Find("LoadingPrefab(Clone)")));
+        EngineHost.RunFor(0.5f);
+        Assert.True(GameObject.Find("TitleScreen"));
+        Assert.Equal(new[] { ScreenNames.TitleScreen }, loaded);
+    }
+
+    static void RegisterExitPopup()
+    {
         EngineHost.RegisterPrefab("Popups/ExitConfirmation_Popup", root =>
         {
             root.AddComponent<CanvasGroup>();
@@ -49,6 +63,35 @@ public class TransitionTests : EngineTest
             popup.yesLabel = Opening.Child(root, "Yes").AddComponent<Text>();
             popup.noLabel = Opening.Child(root, "No").AddComponent<Text>();
         });
+    }
+
+    [Fact]
+    public void AScreenAndAPopupThatStartBeforeTheGameStatusWaitForIt()
+    {
+        TitleScreenController title = ReachTitleScreen();
+        RegisterExitPopup();
+        GameStatus status = GameManager.Instance.GetGameStatus();
+        GameManager.Instance.SetGameStatus(null);
+        title.LoadPopup(PopupNames.ExitConfirmation_Popup);
+        StoryController story = Opening.LayOutScreen<StoryController>("Story");
+        story.continueLabel = Opening.Child(story.gameObject, "Continue").AddComponent<Text>();
+        story.storyLabel = Opening.Child(story.gameObject, "Story").AddComponent<Text>();
+        EngineHost.RunFor(0.1f);
+        Assert.NotSame(story, AssetsLoaderManager.currentInterface);
+
+        GameManager.Instance.SetGameStatus(status);
+        EngineHost.RunFor(0.5f);
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Same(story, AssetsLoaderManager.currentInterface);
+        Assert.Equal(Vector3.zero, GameObject.Find("ExitConfirmation_Popup").transform.localPosition);
+        Assert.Equal("Do you want to quit the game?", GameObject.Find("ExitConfirmation_Popup").GetComponent<ExitConfirmationPopup>().infoText.text);
+    }
+
+    [Fact]
+    public void PopupTakesTheClicksAndClosingHandsThemBack()
+    {
+        TitleScreenController title = ReachTitleScreen();
+        RegisterExitPopup();
 
         title.LoadPopup(PopupNames.ExitConfirmation_Popup);
         GameObject popup = GameObject.Find("ExitConfirmation_Popup");
