@@ -149,9 +149,9 @@ public class BuggyTruck : WheelCar {
             Debug.LogError("tween Not Found");
             yield return null;
         }
-        CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+        CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
         while (CurrentCamera == null) {
-            CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+            CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
             Debug.LogError("CurrentCamera Not Found");
             yield return null;
         }
@@ -341,7 +341,7 @@ public class BuggyTruck : WheelCar {
             // Shoot 10 times with special weapon in one level
             GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot10TimesWithSpecialWeaponInOneLevel);
         }
-        if(gameStatus.savedProperties.totalShotgunBullet >= 100) {
+        if(gameStatus.savedProperties.totalShotgunBullet >= 1000) {
             GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot1000ShotgunBullet);
         }
 
@@ -378,9 +378,8 @@ public class BuggyTruck : WheelCar {
         gameObject.transform.SetParent(bulletAndShellHolder.transform);
         gameObject.SetActive(true);
         gameObject.transform.position = muzzleFlashMiniGun1.transform.position;
-        // Random.Range(-1, 0) is the int overload and always returns -1, so the pitch offset is a
-        // fixed -1 degree.
-        gameObject.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1, 0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+        // Adds a random downward-or-zero pitch of up to 1 degree per bullet for spread.
+        gameObject.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1f, 0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
         
         // The template is stored inactive, so the clone is activated and its Bullet component
         // enabled here.
@@ -401,7 +400,7 @@ public class BuggyTruck : WheelCar {
         gameObject.transform.SetParent(bulletAndShellHolder.transform);
         gameObject.SetActive(true);
         gameObject.transform.position = muzzleFlashMiniGun2.transform.position;
-        gameObject.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1, 0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+        gameObject.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1f, 0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
 
         gameObject.GetComponent<Bullet>().enabled = true;
         muzzleFlashMiniGun2.SetActive(true);
@@ -471,7 +470,7 @@ public class BuggyTruck : WheelCar {
                     }
                     miniGunUpRotate.audioSource.volume = 0f;
 
-                    turretGunRight.transform.Rotate(-Vector3.right * 50);
+                    turretGunRight.transform.Rotate(Vector3.right * 50);
                     cogMiniGunRight.transform.Rotate(Vector3.right * 30);
                     cogMiniGunMiddle.transform.Rotate(-Vector3.right * 30);
                     cogMiniGunSmall.transform.Rotate(Vector3.right * 30);

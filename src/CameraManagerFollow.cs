@@ -166,9 +166,10 @@ public class CameraManagerFollow : MonoBehaviour
 						else
 						{
 							// Restores the full duration so the next external trigger shakes for
-							// timeForShake seconds again.
+							// timeForShake seconds again; this step follows without jitter.
 							cameraShake = false; //here's how we trigger the timeout and shut down the animation
 							tempTimeForShake = timeForShake;
+							transform.position = new Vector3 (cameraPosX, cameraPosY, cameraPosZ);
 						}
 						
 					}

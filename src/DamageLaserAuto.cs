@@ -14,7 +14,7 @@ public class DamageLaserAuto : DamageBase
 	
 	
 	void Awake(){
-		playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar).GetComponent<GenericCar>();
+		playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar)?.GetComponent<GenericCar>();
 		if(playerGo == null)
 		{
 			for(int i=0;i<3;i++)

@@ -14,9 +14,8 @@ public class DamageManager : MonoBehaviour
 
 		public  void  ApplyDamage (int damage)
 		{
-			// Once HP is below zero, further hits are ignored; exactly zero still goes through
-			// again.
-			if (HP < 0)
+			// Once HP is zero or below, further hits are ignored.
+			if (HP <= 0)
 					return;
 		
 			if (HitSound.Length > 0) {

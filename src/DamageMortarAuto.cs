@@ -29,7 +29,7 @@ public class DamageMortarAuto : DamageBase
 	
 	void Start()
 	{
-        playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar).GetComponent<GenericCar>();
+        playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar)?.GetComponent<GenericCar>();
         if (playerGo == null)
         {
             for (int i = 0; i < 3; i++)

@@ -27,7 +27,7 @@ public class DamageRocketAuto : DamageBase
 	
 	void Start()
 	{
-        playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar).GetComponent<GenericCar>();
+        playerGo = GameObject.Find("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar)?.GetComponent<GenericCar>();
         if (playerGo == null)
         {
             for (int i = 0; i < 3; i++)
@@ -48,7 +48,9 @@ public class DamageRocketAuto : DamageBase
     public void ObjectHit(int damage)
     {
         // Shot damage lowers RocketLife; the first hit at or below zero counts a destroyed
-        // missile.
+        // missile, and later hits are ignored.
+        if (RocketLife <= 0)
+            return;
         RocketLife -= damage;
         if (RocketLife <= 0)
         {

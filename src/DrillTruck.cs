@@ -117,10 +117,10 @@ public class DrillTruck : WheelCar
 			yield return null;
 		}
 
-		CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+		CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
 		while (CurrentCamera == null)
 		{
-			CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+			CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
 			Debug.LogError("CurrentCamera Not Found");
 			yield return null;
 		}
@@ -217,8 +217,6 @@ public class DrillTruck : WheelCar
 
 	void ShootBigGun()
 	{
-		// When currentWeapon > 0 this runs twice per frame, so the timer also advances twice per
-		// frame.
 		fireTimeMiniGun += Time.deltaTime;
 
 		if (fireTimeMiniGun > 60 / fireRatePerMinuteMiniGun)
@@ -321,8 +319,8 @@ public class DrillTruck : WheelCar
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot10TimesWithSpecialWeaponInOneLevel);
 		}
 
-		// using_mortar .. achieve usingMortar once the mortar total reaches 100
-		if (gameStatus.savedProperties.totalMortarFiered >= 100)
+		// using_mortar .. achieve usingMortar once the mortar total reaches 500
+		if (gameStatus.savedProperties.totalMortarFiered >= 500)
 		{
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot500Mortar);
 		}
@@ -354,7 +352,7 @@ public class DrillTruck : WheelCar
 
 		// Copying the template's world angles aims the bullet along the turret arm's current
 		// direction.
-		bullet.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1, 0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+		bullet.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1f, 0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
 		bullet.GetComponent<Bullet>().enabled = true;
 		muzzleFlashMiniGun2.SetActive(true);
 		Invoke("DisableFlashMiniGunRight", 0.05f);
@@ -376,7 +374,7 @@ public class DrillTruck : WheelCar
 		bullet.SetActive(true);
 		bullet.transform.position = muzzleFlashMiniGun1.transform.position;
 
-		bullet.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1, 0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+		bullet.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + UnityEngine.Random.Range(-1f, 0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
 		bullet.GetComponent<Bullet>().enabled = true;
 		muzzleFlashMiniGun1.SetActive(true);
 		Invoke("DisableFlashMiniGunLeft", 0.05f);
@@ -439,11 +437,6 @@ public class DrillTruck : WheelCar
 					coolDown = coolDown + 4;
 				}
 				ShootBigGun();
-
-				if (gameStatus.currentWeapon > 0)
-				{
-					ShootBigGun();
-				}
 			}
 			else
 			{

@@ -107,13 +107,12 @@ public class HummerTruck : WheelCar {
 			yield return null;
 		}
 		
-		// GameObject.Find returns null when no camera with this name exists, which throws before
-		// the retry loop can run.
-		CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+		// GameObject.Find returns null while no camera with this name exists; the loop then waits.
+		CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
 		
 		while(CurrentCamera == null){
 			
-			CurrentCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+			CurrentCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
 			Debug.LogError("CurrentCamera Not Found");
 			yield return null;
 		}
@@ -258,9 +257,8 @@ public class HummerTruck : WheelCar {
 		bullet_fire.SetActive(true);
 		
 		bullet_fire.transform.position = muzzleFlashMiniGun1.transform.position;
-		// Adds a random downward-or-zero pitch of up to 1 degree per bullet for spread; integer
-		// Random.Range(-1,0) always returns -1.
-		bullet_fire.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + Random.Range(-1,0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+		// Adds a random downward-or-zero pitch of up to 1 degree per bullet for spread.
+		bullet_fire.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + Random.Range(-1f,0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
 		bullet_fire.GetComponent<Bullet>().enabled = true;
 		
 		muzzleFlashMiniGun1.SetActive(true);
@@ -280,7 +278,7 @@ public class HummerTruck : WheelCar {
 		bullet_fire.SetActive(true);
 		
 		bullet_fire.transform.position = muzzleFlashMiniGun2.transform.position;
-		bullet_fire.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + Random.Range(-1,0), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
+		bullet_fire.transform.eulerAngles = new Vector3(mainBulletMiniGun.transform.eulerAngles.x + Random.Range(-1f,0f), mainBulletMiniGun.transform.eulerAngles.y, mainBulletMiniGun.transform.eulerAngles.z);
 		bullet_fire.GetComponent<Bullet>().enabled = true;
 
 		muzzleFlashMiniGun2.SetActive(true);
@@ -324,7 +322,7 @@ public class HummerTruck : WheelCar {
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot10TimesWithSpecialWeaponInOneLevel);
 		}
 		
-		if(gameStatus.savedProperties.totalRocketFiered >= 100){
+		if(gameStatus.savedProperties.totalRocketFiered >= 1000){
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Shoot1000Missle);
 		}
 		

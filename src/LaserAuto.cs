@@ -36,11 +36,12 @@ public class LaserAuto : MonoBehaviour
 		
 			yield return new WaitForSeconds(timeToDestroy);
 		
-			// While the car is stopped, the oldest beam is left in place.
-			if(!LevelController.stopCar)
+			// While the car is stopped, the beam is left in place until the car moves again.
+			while(LevelController.stopCar)
 			{
-				Destroy(transform.GetChild(0).gameObject);
+				yield return null;
 			}
+			Destroy(bullet);
 		}
 	}
 	

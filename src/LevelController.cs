@@ -174,6 +174,9 @@ public class LevelController : MonoBehaviour, ILevelController
 	
 	void FixedUpdate()	
 	{
+		// Nothing runs until the initialization has made the timer.
+		if(timeManager == null)
+			return;
 		// After the 1-star time runs out only the last star is hidden, and the indicator stops
 		// moving.
 		if(timeManager.GetFloatTime() < timeFor1Stars)

@@ -33,11 +33,10 @@ public class MortarAuto : MonoBehaviour {
 	
 	IEnumerator InstantiateLaserRay(){
 
-		// The distance is taken before the wait, so the range check uses where the car was
-		// delayTime seconds earlier.
-		float distancebetweenRocketAndCar = transform.position.z - playerGo.transform.position.z;
-
 		yield return new WaitForSeconds (delayTime);
+
+		// The distance is taken after the wait, so the range check uses where the car is now.
+		float distancebetweenRocketAndCar = transform.position.z - playerGo.transform.position.z;
 
 		if (!LevelController.stopCar && distancebetweenRocketAndCar<400f && distancebetweenRocketAndCar>0f) {
 			Vector3 direction = transform.right;

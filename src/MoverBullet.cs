@@ -27,7 +27,7 @@ public class MoverBullet : WeaponBase {
 	// Use this for initialization
 	void Start () {
 		// Looks up the selected car first, then falls back to MainCar0 to MainCar2.
-		playerGo = GameObject.Find ("MainCar" + GameManager.Instance.GetGameStatus ().savedProperties.currentCar).GetComponent<GenericCar>();
+		playerGo = GameObject.Find ("MainCar" + GameManager.Instance.GetGameStatus ().savedProperties.currentCar)?.GetComponent<GenericCar>();
 
 		if (playerGo == null) {
 			for (int i =0; i<3; i++) {  

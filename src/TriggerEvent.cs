@@ -63,9 +63,8 @@ public class TriggerEvent : MonoBehaviour
 	
 	public void ObjectHit(int damage)
 	{
-		// Once life has gone below zero, further hits are ignored; exactly zero is not caught here
-		// but the object is already destroyed by then.
-		if(objectLife < 0) return;
+		// Once life has gone to zero or below, further hits are ignored.
+		if(objectLife <= 0) return;
 		objectLife -= damage;
 		
 		// Destroy is deferred to frame end, so the parent lookup below still works.

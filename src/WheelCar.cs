@@ -318,21 +318,21 @@ public abstract class WheelCar : GenericCar
 	/// </summary>
 	IEnumerator ChangeSuspensionAnimation()
 	{
-		wheelFL.animation=GameObject.Find("SuspentionFL").GetComponent<Animation>();
+		wheelFL.animation=GameObject.Find("SuspentionFL")?.GetComponent<Animation>();
 
 		while(wheelFL.animation==null)
 		{
-			wheelFL.animation=GameObject.Find("SuspentionFL").GetComponent<Animation>();
+			wheelFL.animation=GameObject.Find("SuspentionFL")?.GetComponent<Animation>();
 			yield return null;
 		}
 		wheelFL.animation.Play();
 		wheelFL.animation["Take 001"].speed=0;
 
 
-		wheelFR.animation=GameObject.Find("SuspentionFR").GetComponent<Animation>();
+		wheelFR.animation=GameObject.Find("SuspentionFR")?.GetComponent<Animation>();
 		while(wheelFR.animation==null)
 		{
-			wheelFR.animation=GameObject.Find("SuspentionFR").GetComponent<Animation>();
+			wheelFR.animation=GameObject.Find("SuspentionFR")?.GetComponent<Animation>();
 			yield return null;
 		}
 		wheelFR.animation.Play();
@@ -343,19 +343,19 @@ public abstract class WheelCar : GenericCar
 		// Car 1 has no rear suspension animation, matching the front-only check in WheelActions.
 		if(currentCar!=1)
 		{
-		wheelRL.animation=GameObject.Find("SuspentionRL").GetComponent<Animation>();
+		wheelRL.animation=GameObject.Find("SuspentionRL")?.GetComponent<Animation>();
 		while(wheelRL.animation==null)
 		{
-			wheelRL.animation=GameObject.Find("SuspentionRL").GetComponent<Animation>();
+			wheelRL.animation=GameObject.Find("SuspentionRL")?.GetComponent<Animation>();
 			yield return null;
 		}
 		wheelRL.animation.Play();
 		wheelRL.animation["Take 001"].speed=0;
 
-		wheelRR.animation=GameObject.Find("SuspentionRR").GetComponent<Animation>();
+		wheelRR.animation=GameObject.Find("SuspentionRR")?.GetComponent<Animation>();
 		while(wheelRR.animation==null)
 		{
-			wheelRR.animation=GameObject.Find("SuspentionRR").GetComponent<Animation>();
+			wheelRR.animation=GameObject.Find("SuspentionRR")?.GetComponent<Animation>();
 			yield return null;
 		}
 		wheelRR.animation.Play();
@@ -400,8 +400,11 @@ public abstract class WheelCar : GenericCar
 			WheelActions (wheelFR);
 			WheelActions (wheelRL);
 			WheelActions (wheelRR);
-			WheelActions (wheelML);
-			WheelActions (wheelMR);
+			// A four-wheeled car has no middle wheels.
+			if (wheelML != null)
+				WheelActions (wheelML);
+			if (wheelMR != null)
+				WheelActions (wheelMR);
 			
 
 			// A level stop holds the brake; otherwise the first frame clears any brake input once.

@@ -96,6 +96,22 @@ public class DriveTests : LevelPlayTest
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void AFourWheeledTruckDrivesOnItsFourWheels()
+    {
+        GameObject car = Play(LevelScene.Truck.Buggy, 0, () =>
+        {
+            Object.DestroyImmediate(GameObject.Find("ColliderML"));
+            Object.DestroyImmediate(GameObject.Find("ColliderMR"));
+        });
+        Input.SetKey(KeyCode.UpArrow, true);
+        EngineHost.RunFor(0.1f);
+        WheelCollider[] wheels = car.GetComponentsInChildren<WheelCollider>();
+        Assert.Equal(4, wheels.Length);
+        Assert.All(wheels, w => Assert.Equal(40f, w.motorTorque));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     static SavedProperties Saved
     {
         get { return LevelScene.Saved; }

@@ -60,6 +60,29 @@ public class TargetTests : LevelPlayTest
     }
 
     [Fact]
+    public void LaserBeamsThatEndInTheCountdownGoOnceItEnds()
+    {
+        ReachTitleScreen();
+        LaserAuto laser = null;
+        LevelScene.Register(12, 0, LevelScene.Truck.Hummer, () =>
+        {
+            laser = Launcher<LaserAuto>(200f, Vector3.zero);
+            laser.delayTime = 1f;
+            laser.timeToDestroy = 1.5f;
+        });
+        Saved.isTutorial = false;
+        LevelScene.Load(12);
+
+        // A beam comes every second and lasts 1.5 s; those that end in the countdown wait for it.
+        EngineHost.RunFor(5.2f);
+        Assert.True(laser.transform.childCount > 2);
+        LevelScene.EndCounter();
+        EngineHost.RunFor(3f);
+        Assert.InRange(laser.transform.childCount, 1, 2);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void EnemyFireInRangeAndTouchedTargetsHurtTheCarAndShakeTheCameraThatFollowsIt()
     {
         Transform marker = null;
@@ -73,6 +96,8 @@ public class TargetTests : LevelPlayTest
         });
         Collider body = GameObject.Find("BodyCollider").GetComponent<Collider>();
         Transform camera = GameObject.Find("Main Camera").transform;
+        // The save names a car that is not in the scene: the enemy fire finds the one that is.
+        Saved.currentCar = 2;
 
         // Only the launcher ahead fires; its rocket hurts the truck it reaches (20 from level 5 on).
         Assert.True(EngineHost.RunUntil(() => GameObject.Find("RocketAuto(Clone)") && GameObject.Find("RocketAuto(Clone)").transform.position.z < 2.5f, 300));

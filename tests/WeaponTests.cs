@@ -83,6 +83,28 @@ public class WeaponTests : LevelPlayTest
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Theory]
+    [InlineData(LevelScene.Truck.Buggy)]
+    [InlineData(LevelScene.Truck.Hummer)]
+    [InlineData(LevelScene.Truck.Drill)]
+    public void ATruckWaitsForACameraThatTheSceneShowsLate(LevelScene.Truck truck)
+    {
+        GameObject camera = null;
+        Play(truck, 0, () =>
+        {
+            camera = GameObject.Find("Main Camera");
+            camera.SetActive(false);
+        });
+        EngineHost.RunFor(0.5f);
+        camera.SetActive(true);
+        // Until then its engine was not made, which its driving does not wait for.
+        EngineHost.RunFor(0.1f);
+        EngineHost.Exceptions.Clear();
+        Input.SetKey(KeyCode.Space, true);
+        Assert.True(EngineHost.RunUntil(() => Saved.totalMinigunBullet > 0, 60, Time.fixedDeltaTime));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     /// <summary>Holds the second fire until it has shot once; the time then.</summary>
     static float SecondFire()
     {
@@ -95,7 +117,7 @@ public class WeaponTests : LevelPlayTest
     public void BuggyShotgunBlastsTenPelletsAndRecoilsThenWaitsFiveSeconds()
     {
         GameObject car = Play(LevelScene.Truck.Buggy, 2);
-        Saved.totalShotgunBullet = 90;
+        Saved.totalShotgunBullet = 990;
         Transform gun = car.transform.Find("GunFront");
         float shot = SecondFire();
 
@@ -113,11 +135,11 @@ public class WeaponTests : LevelPlayTest
         // Held, it waits while the cooldown (and its indicator) falls 20 a second.
         EngineHost.RunFor(2f);
         Assert.InRange(X("SecondCooldownIndicator"), 45f, 52f);
-        Assert.True(EngineHost.RunUntil(() => Saved.totalShotgunBullet == 92, 300, Time.fixedDeltaTime));
+        Assert.True(EngineHost.RunUntil(() => Saved.totalShotgunBullet == 992, 300, Time.fixedDeltaTime));
         Assert.InRange(Time.time - shot, 5f, 5.1f);
-        // The tenth blast in a level and the hundredth in all.
+        // The tenth blast in a level and the thousandth in all.
         Time.fixedDeltaTime = 0.1f;
-        Assert.True(EngineHost.RunUntil(() => Saved.totalShotgunBullet == 100, 1000, 0.1f));
+        Assert.True(EngineHost.RunUntil(() => Saved.totalShotgunBullet == 1000, 1000, 0.1f));
         Assert.Equal(new[] { "ACHIEVEMENT_ID_02", "ACHIEVEMENT_ID_16" }, unlocked.Distinct().OrderBy(id => id));
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -126,7 +148,7 @@ public class WeaponTests : LevelPlayTest
     public void HummerLaunchesThreeRocketsFromItsSlotsReloadsThemAndWaitsFiveSeconds()
     {
         GameObject car = Play(LevelScene.Truck.Hummer, 2);
-        Saved.totalRocketFiered = 97;
+        Saved.totalRocketFiered = 997;
         Transform launcher = car.transform.Find("RocketLauncher");
         System.Func<bool[]> launched = () => launcher.Cast<Transform>().Select(slot => slot.Cast<Transform>().Any(r => r.GetComponent<MoverMissile>().enabled)).ToArray();
         System.Func<int[]> parked = () => launcher.Cast<Transform>().Select(slot => slot.Cast<Transform>().Count(r => !r.GetComponent<MoverMissile>().enabled)).ToArray();
@@ -140,7 +162,7 @@ public class WeaponTests : LevelPlayTest
         EngineHost.RunFor(0.65f);
         Assert.Equal(new[] { true, true, true, false, false, false }, launched());
         Assert.True(first.position.z > 40f);
-        Assert.Equal(100, Saved.totalRocketFiered);
+        Assert.Equal(1000, Saved.totalRocketFiered);
         Assert.Equal(new[] { "ACHIEVEMENT_ID_04" }, unlocked.Distinct());
 
         // 3 s after the salvo the three slots are refilled, one every 0.3 s.
@@ -151,7 +173,7 @@ public class WeaponTests : LevelPlayTest
         Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, parked());
 
         // Held, the next salvo goes 5 s after the first, from the next slots.
-        Assert.True(EngineHost.RunUntil(() => Saved.totalRocketFiered == 101, 100, Time.fixedDeltaTime));
+        Assert.True(EngineHost.RunUntil(() => Saved.totalRocketFiered == 1001, 100, Time.fixedDeltaTime));
         Assert.InRange(Time.time - shot, 5f, 5.1f);
         Assert.Equal(new[] { 1, 1, 1, 0, 1, 1 }, parked());
         Assert.Empty(EngineHost.Exceptions);
@@ -161,7 +183,7 @@ public class WeaponTests : LevelPlayTest
     public void DrillFiresAMortarShellAndRecoilsThenWaitsFiveSeconds()
     {
         GameObject car = Play(LevelScene.Truck.Drill, 2);
-        Saved.totalMortarFiered = 99;
+        Saved.totalMortarFiered = 499;
         Transform gun = car.transform.Find("GunFront");
         float shot = SecondFire();
 
@@ -173,7 +195,7 @@ public class WeaponTests : LevelPlayTest
         Assert.True(EngineHost.RunUntil(() => gun.localPosition.y >= 0.2f, 30));
         Assert.True(EngineHost.RunUntil(() => gun.localPosition.y == 0f, 30));
 
-        Assert.True(EngineHost.RunUntil(() => Saved.totalMortarFiered == 101, 300, Time.fixedDeltaTime));
+        Assert.True(EngineHost.RunUntil(() => Saved.totalMortarFiered == 501, 300, Time.fixedDeltaTime));
         Assert.InRange(Time.time - shot, 5f, 5.1f);
         Assert.Empty(EngineHost.Exceptions);
     }
